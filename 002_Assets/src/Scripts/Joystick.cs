@@ -1,0 +1,286 @@
+using System;
+using System.Collections;
+using UnityScript.Lang;
+using UnityEngine;
+
+[Serializable]
+public class Joystick : MonoBehaviour
+{
+	public float radius;
+
+	public float deadZoneRadius;
+
+	private GUITexture gui;
+
+	private Vector2 startingPosition;
+
+	private Vector2 startingScreenCenter;
+
+	private int touchIndex;
+
+	private Joystick[] otherJoysticks;
+
+	private Camera mainCamera;
+
+	private Transform JoystickBackground;
+
+	private GUITexture guiBG;
+
+	public Joystick()
+	{
+		touchIndex = -1;
+	}
+
+	public virtual void Awake()
+	{
+		object textures = null;
+		gui = (GUITexture)GetComponent("GUITexture");
+		JoystickBackground = transform.GetChild(0);
+		guiBG = (GUITexture)JoystickBackground.GetComponent("GUITexture");
+		int offset;
+		if (!(gui.pixelInset.x <= 240f))
+		{
+			offset = 0;
+			if (Screen.width == 1024)
+			{
+				offset = 544;
+			}
+			else if (Screen.width == 768)
+			{
+				offset = 288;
+			}
+			else if (Screen.width == 320)
+			{
+				offset = -160;
+			}
+			else if (Screen.width == 640)
+			{
+				offset = checked(offset + 160);
+			}
+			else if (Screen.width == 960)
+			{
+				offset = checked(offset + 480);
+			}
+			if (Screen.width == 960 || Screen.width == 640)
+			{
+				offset = checked((int)((float)offset - gui.pixelInset.width * 1.5f));
+				float alignedX = gui.pixelInset.x + (480f - gui.pixelInset.x - gui.pixelInset.width);
+				Rect insetX = gui.pixelInset;
+				insetX.x = alignedX;
+				gui.pixelInset = (insetX);
+				float doubledY = gui.pixelInset.y + gui.pixelInset.y;
+				Rect insetY = gui.pixelInset;
+				insetY.y = doubledY;
+				gui.pixelInset = (insetY);
+			}
+			textures = this.GetComponentsInChildren(typeof(GUITexture));
+			IEnumerator offsetEnumerator = UnityRuntimeServices.GetEnumerator(textures);
+			while (offsetEnumerator.MoveNext())
+			{
+				object item = offsetEnumerator.Current;
+				if (!(item is GUITexture))
+				{
+					item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(GUITexture));
+				}
+				GUITexture childTexture = (GUITexture)item;
+				float shiftedX = childTexture.pixelInset.x + (float)offset;
+				Rect childInset = childTexture.pixelInset;
+				childInset.x = shiftedX;
+				childTexture.pixelInset = (childInset);
+				UnityRuntimeServices.Update(offsetEnumerator, childTexture);
+			}
+		}
+		else if (Screen.width == 960 || Screen.width == 640)
+		{
+			float doubledX = gui.pixelInset.x + gui.pixelInset.x;
+			Rect insetX = gui.pixelInset;
+			insetX.x = doubledX;
+			gui.pixelInset = (insetX);
+			float doubledY = gui.pixelInset.y + gui.pixelInset.y;
+			Rect insetY = gui.pixelInset;
+			insetY.y = doubledY;
+			gui.pixelInset = (insetY);
+		}
+		else if (Screen.width > 1500)
+		{
+			float doubledX = gui.pixelInset.x + gui.pixelInset.x;
+			Rect insetX = gui.pixelInset;
+			insetX.x = doubledX;
+			gui.pixelInset = (insetX);
+			float doubledY = gui.pixelInset.y + gui.pixelInset.y;
+			Rect insetY = gui.pixelInset;
+			insetY.y = doubledY;
+			gui.pixelInset = (insetY);
+		}
+		float scaleFactor = 1f;
+		if (Screen.width == 960 || Screen.width == 640)
+		{
+			scaleFactor = 2f;
+		}
+		else if (Screen.width > 1500)
+		{
+			scaleFactor = 2f;
+		}
+		textures = this.GetComponentsInChildren(typeof(GUITexture));
+		IEnumerator scaleEnumerator = UnityRuntimeServices.GetEnumerator(textures);
+		while (scaleEnumerator.MoveNext())
+		{
+			object scaledItem = scaleEnumerator.Current;
+			if (!(scaledItem is GUITexture))
+			{
+				scaledItem = Boo.Lang.Runtime.RuntimeServices.Coerce(scaledItem, typeof(GUITexture));
+			}
+			GUITexture scaledTexture = (GUITexture)scaledItem;
+			float scaledWidth = scaledTexture.pixelInset.width * scaleFactor;
+			Rect widthInset = scaledTexture.pixelInset;
+			widthInset.width = scaledWidth;
+			scaledTexture.pixelInset = (widthInset);
+			UnityRuntimeServices.Update(scaleEnumerator, scaledTexture);
+			float scaledHeight = scaledTexture.pixelInset.height * scaleFactor;
+			Rect heightInset = scaledTexture.pixelInset;
+			heightInset.height = scaledHeight;
+			scaledTexture.pixelInset = (heightInset);
+			UnityRuntimeServices.Update(scaleEnumerator, scaledTexture);
+		}
+		startingPosition = new Vector2(gui.pixelInset.x, gui.pixelInset.y);
+		startingScreenCenter = new Vector2(gui.pixelInset.x + gui.pixelInset.width * 0.5f, gui.pixelInset.y + gui.pixelInset.height * 0.5f);
+		otherJoysticks = (Joystick[])UnityEngine.Object.FindObjectsOfType(typeof(Joystick));
+		mainCamera = CamerasUtil.GetMainCamera();
+	}
+
+	public virtual void Update()
+	{
+		if (TGameManager.instance.guiStatus == 1)
+		{
+			if (!gui.enabled)
+			{
+				gui.enabled = true;
+				guiBG.enabled = true;
+			}
+		}
+		else if (gui.enabled)
+		{
+			gui.enabled = false;
+			guiBG.enabled = false;
+		}
+		if (!CamerasUtil.IsCameraEnabled(mainCamera))
+		{
+			return;
+		}
+		Touch touch = default(Touch);
+		int i;
+		if (touchIndex == -1)
+		{
+			for (i = 0; i < Input.touchCount; i = checked(i + 1))
+			{
+				touch = Input.GetTouch(i);
+				if (gui.HitTest((Vector3)touch.position))
+				{
+					touchIndex = i;
+					for (int j = 0; j < otherJoysticks.Length; j = checked(j + 1))
+					{
+						if ((UnityEngine.Object)otherJoysticks[j] != (UnityEngine.Object)this)
+						{
+							otherJoysticks[j].TouchTaken(touchIndex);
+						}
+					}
+					break;
+				}
+			}
+		}
+		if (touchIndex != -1 && touchIndex < Input.touchCount)
+		{
+			touch = Input.GetTouch(touchIndex);
+			if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved)
+			{
+				Vector2 delta = touch.position - startingScreenCenter;
+				if (!(delta.magnitude <= radius))
+				{
+					float angle = Mathf.Atan2(delta.y, delta.x);
+					delta.x = Mathf.Cos(angle) * radius;
+					delta.y = Mathf.Sin(angle) * radius;
+				}
+				float newX = delta.x + startingPosition.x;
+				Rect insetX = gui.pixelInset;
+				insetX.x = newX;
+				gui.pixelInset = (insetX);
+				float newY = delta.y + startingPosition.y;
+				Rect insetY = gui.pixelInset;
+				insetY.y = newY;
+				gui.pixelInset = (insetY);
+			}
+			else if (touch.phase == TouchPhase.Canceled || touch.phase == TouchPhase.Ended)
+			{
+				touchIndex = -1;
+				float resetX = startingPosition.x;
+				Rect insetX = gui.pixelInset;
+				insetX.x = resetX;
+				gui.pixelInset = (insetX);
+				float resetY = startingPosition.y;
+				Rect insetY = gui.pixelInset;
+				insetY.y = resetY;
+				gui.pixelInset = (insetY);
+			}
+		}
+		else
+		{
+			touchIndex = -1;
+			float resetX = startingPosition.x;
+			Rect insetX = gui.pixelInset;
+			insetX.x = resetX;
+			gui.pixelInset = (insetX);
+			float resetY = startingPosition.y;
+			Rect insetY = gui.pixelInset;
+			insetY.y = resetY;
+			gui.pixelInset = (insetY);
+		}
+	}
+
+	public virtual Vector3 GetAxis()
+	{
+		Vector3 displacement = new Vector3(gui.pixelInset.x, gui.pixelInset.y, (float)0) - (Vector3)startingPosition;
+		return (!(displacement.magnitude >= deadZoneRadius)) ? Vector3.zero : (displacement / radius);
+	}
+
+	public virtual bool ContainsPosition(Vector2 touchPosition)
+	{
+		return gui.HitTest((Vector3)touchPosition);
+	}
+
+	public virtual void TouchTaken(int takenTouchIndex)
+	{
+		if (touchIndex == takenTouchIndex)
+		{
+			touchIndex = -1;
+			float resetX = startingPosition.x;
+			Rect insetX = gui.pixelInset;
+			insetX.x = resetX;
+			gui.pixelInset = (insetX);
+			float resetY = startingPosition.y;
+			Rect insetY = gui.pixelInset;
+			insetY.y = resetY;
+			gui.pixelInset = (insetY);
+		}
+	}
+
+	public virtual Rect GetGuiTextureRect()
+	{
+		Rect result = new Rect(gui.pixelInset.x, gui.pixelInset.y, gui.pixelInset.width, gui.pixelInset.height);
+		result.y = (float)Screen.height - (result.y + result.height);
+		return result;
+	}
+
+	public virtual Rect GetGuiBgTextureRect()
+	{
+		Rect result = new Rect(guiBG.pixelInset.x, guiBG.pixelInset.y, guiBG.pixelInset.width, guiBG.pixelInset.height);
+		result.y = (float)Screen.height - (result.y + result.height);
+		result.width = result.width + result.width * 0.15f;
+		result.y = result.y - result.height * 0.15f;
+		result.height = result.height + result.height * 0.3f;
+		return result;
+	}
+
+	public virtual void Main()
+	{
+	}
+}
