@@ -3,7 +3,7 @@ using UnityScript.Lang;
 using UnityEngine;
 
 [Serializable]
-public class GUI : MonoBehaviour
+public class GUIMain : MonoBehaviour
 {
 	public virtual void Start()
 	{

@@ -1,0 +1,4 @@
+public static class TYPE_GUI
+{
+	public const int MAP = 8;
+}
