@@ -121,6 +121,15 @@ namespace UnityEngine
 			obj.destroyed = true;
 		}
 
+		/// <summary>Empties the scene and starts the game's time anew, as a new start of the program.</summary>
+		public static void Reset()
+		{
+			foreach (GameObject go in objects.ToArray()) DestroyNow(go);
+			objects.Clear(); destroys.Clear(); coroutines.Clear();
+			pendingLevel = null;
+			Time.time = 0; Time.frameCount = 0;
+		}
+
 		/// <summary>One frame of 0.02 s of game time.</summary>
 		public static void Step()
 		{
