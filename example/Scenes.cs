@@ -13,6 +13,7 @@ public static partial class Scenes
 		Menu("Scena_lore", typeof(Scena_lore));
 		Menu("Scena_load", typeof(Scena_load));
 		Menu("Scena_final", typeof(Scena_final));
+		for (int n = 1; n <= 5; n++) Level("Scena0" + n);
 	}
 
 	/// <summary>A menu scene: one object with its script, and a blank texture for its background.</summary>

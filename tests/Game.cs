@@ -14,6 +14,15 @@ public static class Game
 		Host.Start(file);
 	}
 
+	/// <summary>Title, Start, Play: the saved level (Scena01 on a new game) after the loading screen.</summary>
+	public static void Play()
+	{
+		Start();
+		Tap("Start");
+		Tap("Play");
+		Host.Wait(1.6f);
+	}
+
 	/// <summary>Taps the middle of the last frame's button with that text.</summary>
 	public static void Tap(string button)
 	{
