@@ -47,6 +47,7 @@ public static partial class Scenes
 			follow.target = player.transform;
 			follow.distance = 1.2f;
 			follow.height = 0.6f;
+			follow.rotationDamping = 0; // keeps its angle: the joystick walks relative to it, as Player_CameraRelative expects
 			GameObject model = Obj("player3d", player.transform, 0, 0, 0);
 			Anim(model, "atack1", "atack2", "bolt", "hit", "dead", "shield", "venon", "idle2", "walk");
 			foreach (string mesh in new[] { "head_011", "head_000", "head_001", "Mesh_initialShadi_000", "Mesh_initialShadi_001",
@@ -64,8 +65,8 @@ public static partial class Scenes
 			Cams(cams[3].gameObject.AddComponent<NPC_Cam_Itens>(), cams);
 			Cams(cams[4].gameObject.AddComponent<NPC_Cam_Skills>(), cams);
 
-			Npc("Basenpc01", 0.7f, 1.5f, false, cams);
-			Npc("Basenpc02", -0.7f, 1.5f, true, cams);
+			Npc("Basenpc01", -0.7f, 0.3f, false, cams);
+			Npc("Basenpc02", 0.7f, 1.5f, true, cams);
 			GameObject portal = Obj("portal", null, 0, 0.025f, 2.2f);
 			Box(portal, 0.4f, 0.05f, 0.4f);
 			portal.AddComponent<Renderer>();
@@ -82,6 +83,7 @@ public static partial class Scenes
 			Box(dome, 0.3f, 0.3f, 0.3f).isTrigger = true;
 			dome.AddComponent<TImpact>();
 			dome.AddComponent<TShield>();
+			dome.AddComponent<Renderer>();
 			Engine.MakePrefab(shield);
 			shoot.shield = shield.transform;
 
@@ -160,7 +162,9 @@ public static partial class Scenes
 	static BotAI Bot(string name, float x, float z, int level, bool boss, Transform player, Rigidbody projectile)
 	{
 		GameObject go = Obj(name, null, x, 0.075f, z);
-		go.AddComponent<Rigidbody>();
+		Rigidbody body = go.AddComponent<Rigidbody>();
+		body.mass = 0.05f; // light enough for the scripts' forces to walk it; drag stands in for the ground's friction
+		body.drag = 10;
 		Box(go, 0.15f, 0.15f, 0.15f);
 		go.AddComponent<TAtributos>().isBoss = boss;
 		BotAI ai = go.AddComponent<BotAI>();

@@ -235,8 +235,8 @@ namespace UnityEngine
 	public sealed class PlayerPrefs
 	{
 		/// <summary>The text file that keeps the prefs: the working folder's, or a test's own.</summary>
-		public static string file = "playerprefs.txt";
-		static string loadedFrom;
+		public static string file { get { return path; } set { path = value; loadedFrom = null; } }
+		static string path = "playerprefs.txt", loadedFrom;
 		static SortedDictionary<string, string> values = new SortedDictionary<string, string>();
 
 		static SortedDictionary<string, string> Values()
@@ -291,11 +291,12 @@ namespace UnityEngine
 				{
 					case ".png": asset = new Texture2D(); break;
 					case ".wav": asset = new AudioClip(); break;
-					default: GameObject go = new GameObject(name); Engine.MakePrefab(go); asset = go; break;
+					default: GameObject go = new GameObject(name); go.AddComponent<Renderer>(); Engine.MakePrefab(go); asset = go; break;
 				}
 				asset.name = name;
 				loaded[path] = asset;
 			}
+			if (asset is GameObject && typeof(Component).IsAssignableFrom(systemTypeInstance)) return ((GameObject)asset).GetComponent(systemTypeInstance);
 			return systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
 		}
 		public static void UnloadUnusedAssets() { }

@@ -11,7 +11,12 @@ namespace UnityEngine
 	{
 		string _name = "";
 		internal bool destroyed;
-		public string name { get { return _name; } set { _name = value; } }
+		/// <summary>A component's name is its GameObject's, as in Unity.</summary>
+		public string name
+		{
+			get { Component c = this as Component; return c != null && c.go != null ? c.go.name : _name; }
+			set { Component c = this as Component; if (c != null && c.go != null) c.go.name = value; else _name = value; }
+		}
 
 		static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
 		public static implicit operator bool(Object exists) { return !IsNull(exists); }
@@ -243,9 +248,9 @@ namespace UnityEngine
 			set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } set { } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's physics (UnityEngine): box colliders along the world axes, raycasts,
-// rigidbodies moved by their forces after FixedUpdate (mass 1, drag, no gravity), trigger and collision events.
+// rigidbodies moved by their forces after FixedUpdate (mass, 1 by default; drag; no gravity), trigger and collision events.
 using System;
 using System.Collections.Generic;
 
@@ -39,6 +39,7 @@ namespace UnityEngine
 		internal Vector3 force;
 		public Vector3 velocity { get; set; }
 		public float drag { get; set; }
+		public float mass { get; set; } = 1f;
 		public bool freezeRotation { get; set; }
 		public void AddForce(Vector3 force) { this.force += force; }
 	}
@@ -121,7 +122,7 @@ namespace UnityEngine
 			{
 				Rigidbody r = go ? go.GetComponent<Rigidbody>() : null;
 				if (!r) continue;
-				r.velocity = (r.velocity + r.force * dt) * Math.Max(0f, 1f - r.drag * dt);
+				r.velocity = (r.velocity + r.force / r.mass * dt) * Math.Max(0f, 1f - r.drag * dt);
 				r.force = Vector3.zero;
 				r.transform.position += r.velocity * dt;
 			}
@@ -139,7 +140,7 @@ namespace UnityEngine
 					for (int k = 0; k < 3; k++)
 					{
 						float overlap = Math.Min(Get(amax, k), Get(bmax, k)) - Math.Max(Get(amin, k), Get(bmin, k));
-						if (overlap <= 0) { axis = -1; break; }
+						if (overlap < 0) { axis = -1; break; } // touching is contact: a body resting on the ground
 						if (overlap < least) { least = overlap; axis = k; }
 					}
 					if (axis < 0) continue;

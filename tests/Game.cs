@@ -9,7 +9,7 @@ public static class Game
 {
 	public static void Start()
 	{
-		string file = Path.Combine(Path.GetTempPath(), "tests-playerprefs.txt");
+		string file = Path.Combine(Path.GetTempPath(), "tests-playerprefs-" + System.Environment.ProcessId + ".txt");
 		File.Delete(file);
 		Host.Start(file);
 	}
