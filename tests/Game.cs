@@ -9,7 +9,7 @@ public static class Game
 {
 	public static void Start()
 	{
-		string file = Path.Combine(Path.GetTempPath(), "tests-playerprefs-" + System.Environment.ProcessId + ".txt");
+		string file = Path.Combine(System.AppContext.BaseDirectory, "tests-playerprefs.txt");
 		File.Delete(file);
 		Host.Start(file);
 	}
