@@ -207,11 +207,6 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return current[index]; }
 		public static Vector3 mousePosition { get; private set; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-		internal static bool GetMouseButtonUp()
-		{
-			foreach (Touch t in current) if (t.phase == TouchPhase.Ended) return true;
-			return false;
-		}
 		public static float GetAxis(string axisName) { return 0f; }
 		public static float GetAxisRaw(string axisName) { return 0f; }
 

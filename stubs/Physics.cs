@@ -52,8 +52,7 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public Collision(Collider other, Vector3 normal) { collider = other; contacts = new[] { new ContactPoint(normal) }; }
-		public Collider collider { get; }
+		public Collision(Vector3 normal) { contacts = new[] { new ContactPoint(normal) }; }
 		public ContactPoint[] contacts { get; }
 	}
 
@@ -166,7 +165,7 @@ namespace UnityEngine
 		static void Send(Collider receiver, Collider other, string message, Vector3 normal)
 		{
 			if (!receiver || !other) return;
-			object arg = message == "OnTriggerEnter" ? (object)other : new Collision(other, normal);
+			object arg = message == "OnTriggerEnter" ? (object)other : new Collision(normal);
 			foreach (Component c in receiver.gameObject.components.ToArray())
 				if (c is MonoBehaviour && c && ((Behaviour)c).enabled) Engine.Call(c, message, arg);
 		}
