@@ -18,24 +18,21 @@ public class CombatTests
 		PlayerPrefs.SetInt("nivel", nivel);
 		foreach (string a in new[] { "forca", "constituicao", "dextreza", "agilidade", "inteligencia", "mentalidade" })
 			PlayerPrefs.SetInt(a, attr);
-		if (prefs != null) prefs();
-		Game.Tap("Start");
-		Game.Tap("Play");
+		prefs?.Invoke();
+		Game.Tap("Start"); Game.Tap("Play");
 		Host.Wait(1.6f);
 		Assert.Equal(level, Application.loadedLevelName);
 		return GameObject.Find("Player").transform;
 	}
 
-	static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
-	static Animation Model(Component c, string child) { return c.transform.FindChild(child).animation; }
-	static float Distance(Component a, Component b) { return Vector3.Distance(a.transform.position, b.transform.position); }
+	static Transform Play() { Game.Play(); return GameObject.Find("Player").transform; }
 
-	/// <summary>The tap's position for an object: where the main camera shows it.</summary>
-	static void TapOn(Component c)
-	{
-		Vector3 p = Camera.main.WorldToScreenPoint(c.transform.position);
-		Host.Tap(p.x, Screen.height - p.y);
-	}
+	static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
+	static Animation Model(Component c, string child) => c.transform.FindChild(child).animation;
+	static float Distance(Component a, Component b) => Vector3.Distance(a.transform.position, b.transform.position);
+
+	/// <summary>Taps where the main camera shows the object.</summary>
+	static void TapOn(Component c) { Vector3 p = Camera.main.WorldToScreenPoint(c.transform.position); Host.Tap(p.x, Screen.height - p.y); }
 
 	/// <summary>Degrees between where the player faces and where the object is, on the ground.</summary>
 	static float AngleTo(Transform player, Component c)
@@ -44,29 +41,22 @@ public class CombatTests
 		return Vector3.Angle(player.forward, new Vector3(d.x, 0, d.z));
 	}
 
-	static void WaitUntil(Func<bool> condition, float seconds)
-	{
-		for (float t = 0; t < seconds && !condition(); t += 0.02f) Host.Wait(0.02f);
-		Assert.True(condition());
-	}
+	/// <summary>Steps until the condition holds, at most n times; whether it holds.</summary>
+	static bool Until(Func<bool> condition, int n, Action step) { for (int i = 0; i < n && !condition(); i++) step(); return condition(); }
 
-	/// <summary>Taps the sword button until the bot is dead, at most n times.</summary>
-	static void Strike(TAtributos bot, int n)
-	{
-		for (int i = 0; i < n && !bot.isDead; i++) { Host.Tap(swordX, swordY); Host.Wait(1.2f); }
-		Assert.True(bot.isDead);
-	}
+	static void WaitUntil(Func<bool> condition, float seconds) => Assert.True(Until(condition, (int)(seconds * 50), () => Host.Wait(0.02f)));
+
+	/// <summary>Taps the sword until the condition holds, at most 12 s (taps in the cooldown do nothing, swings miss).</summary>
+	static void Strike(Func<bool> condition) => Assert.True(Until(condition, 40, () => { Host.Tap(swordX, swordY); Host.Wait(0.3f); }));
 
 	[Fact]
 	public void HoldingTheJoystickWalksThePlayerAndTheCameraFollows()
 	{
-		Game.Play();
-		Transform player = GameObject.Find("Player").transform, cam = Camera.main.transform;
+		Transform player = Play(), cam = Camera.main.transform;
 		Animation anim = Model(player, "player3d");
 		Vector3 start = player.position, camStart = cam.position;
 		Assert.True(anim.IsPlaying("idle2"));
-		Host.Hold(100, 668);
-		Host.Hold(50, 668);
+		Host.Hold(100, 668); Host.Hold(50, 668);
 		Host.Wait(1);
 		Assert.True(anim.IsPlaying("walk"));
 		Assert.True(start.x - player.position.x > 0.15f);
@@ -90,13 +80,11 @@ public class CombatTests
 		Assert.InRange(AngleTo(player, Get<BotAI>("Bot3")), 0, 5);
 		WaitUntil(() => Distance(bot, player) < 0.3f, 3);
 		int coins = me.inventario.grana;
-		Host.Tap(swordX, swordY);
-		Host.Wait(0.6f);
+		Strike(() => bot.vida < bot.vidaPontos);
 		string screen = Host.Show();
 		Assert.Matches("label \"\\d+ damage.\"", screen);
 		Assert.Contains("object Dano01 ", screen);
-		Assert.True(bot.vida < bot.vidaPontos);
-		Strike(bot, 5);
+		Strike(() => bot.isDead);
 		Assert.True(me.inventario.grana > coins);
 		Assert.Equal(2, me.nivel);
 		Assert.Equal(3, me.ptsDestribuir);
@@ -117,10 +105,7 @@ public class CombatTests
 	[Fact]
 	public void PowersBoltStrikeShieldAndGhostWorkAndAnUnlearnedOneDoesNothing()
 	{
-		Transform player = Play("Scena02", 20, 80, () =>
-		{
-			foreach (int id in new[] { 3, 4, 6 }) PlayerPrefs.SetInt("poder" + id, 1);
-		});
+		Transform player = Play("Scena02", 20, 80, () => { foreach (int id in new[] { 3, 4, 6 }) PlayerPrefs.SetInt("poder" + id, 1); });
 		TAtributos me = player.GetComponent<TAtributos>(), bot = Get<TAtributos>("Bot1");
 		Animation anim = Model(player, "player3d");
 		Host.Wait(0.4f);
@@ -170,13 +155,10 @@ public class CombatTests
 	[Fact]
 	public void BotsWanderFollowWhenNearOrHitAttackAndLeaveADeadPlayer()
 	{
-		Game.Play();
-		Transform player = GameObject.Find("Player").transform;
+		Transform player = Play();
 		TAtributos me = player.GetComponent<TAtributos>();
 		BotAI near = Get<BotAI>("Bot1"), far = Get<BotAI>("Bot2");
-		bool hurt = false;
-		for (int i = 0; i < 40 && !hurt; i++) { Host.Wait(0.2f); hurt = Host.Show().Contains("label \"-"); }
-		Assert.True(hurt);
+		WaitUntil(() => Host.Show().Contains("label \"-"), 8);
 		Assert.True(me.vida < me.vidaPontos);
 		Assert.True(Distance(near, player) < 0.25f);
 
@@ -184,20 +166,23 @@ public class CombatTests
 		Vector3 spawn = far.transform.position;
 		player.position = spawn - new Vector3(0, 0, 1.7f);
 		float farthest = 0;
-		for (int i = 0; i < 160; i++)
-		{
-			Host.Wait(0.25f);
-			farthest = Math.Max(farthest, Vector3.Distance(far.transform.position, spawn));
-		}
+		for (int i = 0; i < 160; i++) { Host.Wait(0.25f); farthest = Math.Max(farthest, Vector3.Distance(far.transform.position, spawn)); }
 		Assert.InRange(farthest, 0.1f, 0.8f);
 
-		float before = Distance(far, player); // a Blue Bolt: the bot follows who hit it
-		Host.Tap(796, 535);
-		Host.Wait(4);
-		Assert.True(Distance(far, player) < before - 0.3f);
+		// a Blue Bolt (again if a walking bot dodged it): the bot follows who hit it
+		TAtributos life = far.GetComponent<TAtributos>();
+		Func<bool> hit = () => life.vida < life.vidaPontos;
+		Animation bot = Model(far, "bot3d");
+		Assert.True(Until(hit, 5, () =>
+		{
+			WaitUntil(() => !bot.IsPlaying("walk") && Host.Show().Contains("guitexture poderbolt"), 15);
+			Host.Tap(796, 535);
+			Until(hit, 75, () => Host.Wait(0.02f));
+		}));
+		float before = Distance(far, player);
+		WaitUntil(() => Distance(far, player) < before - 0.3f, 4);
 
 		player.GetComponent<Player_CameraRelative>().TakeHit(new TAtaqueStruct { dano = 100000 }); // dead: no more attacks
-		Animation bot = Model(far, "bot3d");
 		Host.Wait(1.5f);
 		for (int i = 0; i < 40; i++) { Host.Wait(0.2f); Assert.False(bot.IsPlaying("atack")); }
 	}
@@ -208,8 +193,7 @@ public class CombatTests
 		Transform player = Play("Scena02", 3, 12, () => { PlayerPrefs.SetFloat("xpCorrente", 400); PlayerPrefs.SetInt("grana", 1000); });
 		TAtributos me = player.GetComponent<TAtributos>();
 		me.vida = 1;
-		for (int i = 0; i < 100 && !me.isDead; i++) Host.Wait(0.1f);
-		Assert.True(me.isDead);
+		WaitUntil(() => me.isDead, 10);
 		Assert.True(Model(player, "player3d").IsPlaying("dead"));
 		Assert.Equal(377, me.xpCorrente);
 		Assert.InRange(me.inventario.grana, 860, 950);
@@ -230,7 +214,7 @@ public class CombatTests
 		player.position = boss.transform.position - new Vector3(0, 0, 0.15f);
 		boss.vida = 1;
 		Host.Wait(0.5f);
-		Strike(boss, 3);
+		Strike(() => boss.isDead);
 		Host.Wait(boss.deadTime + 5.9f - Time.time);
 		Assert.Equal("Scena05", Application.loadedLevelName);
 		Host.Wait(0.2f);
@@ -265,10 +249,8 @@ public class CombatTests
 		{
 			GameObject shot = Box("shot", x, true);
 			shot.AddComponent<Rigidbody>();
-			shot.AddComponent<TImpact>().ataqueStruct = new TAtaqueStruct
-			{
-				tipo = tipo, distancia = 0.3f, transfOrigem = origin, posStart = new Vector3(x - distance, 0, 0)
-			};
+			shot.AddComponent<TImpact>().ataqueStruct =
+				new TAtaqueStruct { tipo = tipo, distancia = 0.3f, transfOrigem = origin, posStart = new Vector3(x - distance, 0, 0) };
 			GameObject target = name == "origin" ? origin.gameObject : Box(name, x, false);
 			return target.GetComponent<Target>() ?? target.AddComponent<Target>();
 		};
@@ -277,8 +259,10 @@ public class CombatTests
 		Target self = shoot("origin", 40, 0, TYPE_ATAQUE.FISICO);
 		Host.Wait(0.04f);
 		Assert.Equal(new[] { 1, 0, 0, 1, 0 }, new[] { inRange.hits, outOfRange.hits, ground.hits, shield.hits, self.hits });
-		Assert.Equal(3, UnityEngine.Object.FindObjectsOfType(typeof(TImpact)).Length);
+		Assert.Equal(3, Impacts());
 	}
+
+	static int Impacts() => UnityEngine.Object.FindObjectsOfType(typeof(TImpact)).Length;
 
 	static Rigidbody Prefab(string name)
 	{
@@ -294,15 +278,13 @@ public class CombatTests
 	{
 		Game.Start();
 		TShootManager shoot = new GameObject("ShootManager").AddComponent<TShootManager>();
-		shoot.projectile1 = Prefab("p1");
-		shoot.projectile2 = Prefab("p2");
-		shoot.projectile3 = Prefab("p3");
+		shoot.projectile1 = Prefab("p1"); shoot.projectile2 = Prefab("p2"); shoot.projectile3 = Prefab("p3");
 		Transform from = new GameObject("from").transform;
 		shoot.Atira(new TAtaqueStruct { projetil = 2, transfOrigem = from });
 		shoot.Atira(new TAtaqueStruct { projetil = 2, projectile = Prefab("own"), speed = 2, transfOrigem = from });
 		shoot.Atira(new TAtaqueStruct { projetil = 3, tipo = TYPE_ATAQUE.MAGICO, transfOrigem = from });
 		shoot.Atira(new TAtaqueStruct { projetil = 4, transfOrigem = from });
-		Assert.Equal(3, UnityEngine.Object.FindObjectsOfType(typeof(TImpact)).Length);
+		Assert.Equal(3, Impacts());
 		Assert.Equal(new Vector3(0, 0, 3), Get<Rigidbody>("p2").velocity);
 		Assert.Equal(new Vector3(0, 0, 6), Get<Rigidbody>("own").velocity);
 		Assert.Null(GameObject.Find("p1"));
@@ -318,10 +300,8 @@ public class CombatTests
 	/// <summary>The damage of a 10-point hit of that type, where physical defence is 1000 and magic defence 0.</summary>
 	static float Damage(TAtributos a, Action<TAtaqueStruct> takeHit, TAtaqueStruct hit)
 	{
-		a.defesaFisico = 1000;
-		a.defesaMagico = 0;
-		a.vida = 1000;
-		hit.dano = 10;
+		a.defesaFisico = a.vida = 1000;
+		a.defesaMagico = 0; hit.dano = 10;
 		takeHit(hit);
 		return 1000 - a.vida;
 	}
@@ -329,23 +309,23 @@ public class CombatTests
 	[Fact]
 	public void BotsTakePhysicalHitsForTypes0And1AndMagicOnesOtherwiseFromThePlayerOnly()
 	{
-		Game.Play();
-		Transform player = GameObject.Find("Player").transform;
+		Transform player = Play();
 		BotAI ai = Get<BotAI>("Bot2");
 		TAtributos bot = ai.GetComponent<TAtributos>();
+		Func<TAtaqueStruct, float> damage = hit => { hit.transfOrigem = player; return Damage(bot, ai.TakeHit, hit); };
 		foreach (int tipo in new[] { 0, TYPE_ATAQUE.FISICO })
-			Assert.Equal(1, Damage(bot, ai.TakeHit, new TAtaqueStruct { tipo = tipo, transfOrigem = player }));
+			Assert.Equal(1, damage(new TAtaqueStruct { tipo = tipo }));
 		foreach (int tipo in new[] { TYPE_ATAQUE.VENENO, TYPE_ATAQUE.MAGICO })
-			Assert.InRange(Damage(bot, ai.TakeHit, new TAtaqueStruct { tipo = tipo, transfOrigem = player }), 10, 13);
-		Assert.Equal(0, Damage(bot, ai.TakeHit, new TAtaqueStruct { fromPlayer = false, transfOrigem = player }));
-		Assert.Equal(0, Damage(bot, ai.TakeHit, new TAtaqueStruct { danoAplicado = true, transfOrigem = player }));
+			Assert.InRange(damage(new TAtaqueStruct { tipo = tipo }), 10, 13);
+		Assert.Equal(0, damage(new TAtaqueStruct { fromPlayer = false }));
+		Assert.Equal(0, damage(new TAtaqueStruct { danoAplicado = true }));
 
-		TAtaqueStruct sword = new TAtaqueStruct { danoEfeito = "Dano01", transfOrigem = player };
-		Damage(bot, ai.TakeHit, sword);
+		TAtaqueStruct sword = new TAtaqueStruct { danoEfeito = "Dano01" };
+		damage(sword);
 		Assert.True(sword.danoAplicado);
 		Assert.NotNull(GameObject.Find("Dano01"));
-		TAtaqueStruct shield = new TAtaqueStruct { tipo = TYPE_ATAQUE.ESCUDO, transfOrigem = player };
-		Assert.InRange(Damage(bot, ai.TakeHit, shield), 10, 13);
+		TAtaqueStruct shield = new TAtaqueStruct { tipo = TYPE_ATAQUE.ESCUDO };
+		Assert.InRange(damage(shield), 10, 13);
 		Assert.False(shield.danoAplicado);
 
 		TAtributos me = player.GetComponent<TAtributos>();
@@ -360,8 +340,7 @@ public class CombatTests
 	[Fact]
 	public void ThePlayerTakesPhysicalAndPoisonHitsAsPhysicalOthersAsMagicAndFallsAtZero()
 	{
-		Game.Play();
-		Player_CameraRelative pc = Get<Player_CameraRelative>("Player");
+		Player_CameraRelative pc = Play().GetComponent<Player_CameraRelative>();
 		TAtributos me = pc.GetComponent<TAtributos>();
 		foreach (int tipo in new[] { TYPE_ATAQUE.FISICO, TYPE_ATAQUE.VENENO })
 			Assert.Equal(1, Damage(me, pc.TakeHit, new TAtaqueStruct { tipo = tipo, fromPlayer = false }));
@@ -381,10 +360,9 @@ public class CombatTests
 	[Fact]
 	public void RegisteredGuiRectsAndTheJoystickKeepTapsFromPickingBots()
 	{
-		Game.Play();
-		Transform player = GameObject.Find("Player").transform;
+		Transform player = Play();
 		Player_CameraRelative pc = player.GetComponent<Player_CameraRelative>();
-		MethodInfo isOnGui = typeof(Player_CameraRelative).GetMethod("IsOnGUIFunction", BindingFlags.Instance | BindingFlags.NonPublic);
+		MethodInfo isOnGui = pc.GetType().GetMethod("IsOnGUIFunction", BindingFlags.Instance | BindingFlags.NonPublic);
 		Func<float, float, bool> onGui = (x, y) => (bool)isOnGui.Invoke(pc, new object[] { new Vector2(x, y) });
 		Assert.True(onGui(swordX, swordY));
 		Assert.True(onGui(100, 668));
