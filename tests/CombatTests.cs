@@ -46,7 +46,7 @@ public class CombatTests
 
 	static void WaitUntil(Func<bool> condition, float seconds) => Assert.True(Until(condition, (int)(seconds * 50), () => Host.Wait(0.02f)));
 
-	/// <summary>Taps the sword until the condition holds, at most 12 s (taps in the cooldown do nothing, swings miss).</summary>
+	/// <summary>Taps the sword until the condition holds, at most 12 s (taps in cooldown, swings can miss).</summary>
 	static void Strike(Func<bool> condition) => Assert.True(Until(condition, 40, () => { Host.Tap(swordX, swordY); Host.Wait(0.3f); }));
 
 	[Fact]
@@ -169,13 +169,15 @@ public class CombatTests
 		for (int i = 0; i < 160; i++) { Host.Wait(0.25f); farthest = Math.Max(farthest, Vector3.Distance(far.transform.position, spawn)); }
 		Assert.InRange(farthest, 0.1f, 0.8f);
 
-		// a Blue Bolt (again if a walking bot dodged it): the bot follows who hit it
-		TAtributos life = far.GetComponent<TAtributos>();
+		// a Blue Bolt (again if the bot dodged it): the bot follows who hit it
+		TAtributos life = Get<TAtributos>("Bot2");
 		Func<bool> hit = () => life.vida < life.vidaPontos;
 		Animation bot = Model(far, "bot3d");
 		Assert.True(Until(hit, 5, () =>
 		{
 			WaitUntil(() => !bot.IsPlaying("walk") && Host.Show().Contains("guitexture poderbolt"), 15);
+			TapOn(far); // faces it
+			Host.Wait(0.3f);
 			Host.Tap(796, 535);
 			Until(hit, 75, () => Host.Wait(0.02f));
 		}));
@@ -203,7 +205,7 @@ public class CombatTests
 		Assert.Equal("Scena_load", Application.loadedLevelName);
 		Host.Wait(1.6f);
 		Assert.Equal("Scena02", Application.loadedLevelName);
-		Assert.False(GameObject.Find("Player").GetComponent<TAtributos>().isDead);
+		Assert.False(Get<TAtributos>("Player").isDead);
 	}
 
 	[Fact]
