@@ -47,10 +47,9 @@ namespace UnityEngine
 
 	public sealed class AnimationState
 	{
-		public string name;
 		public float time;
 		internal bool playing;
-		public AnimationState(string name, float length) { this.name = name; this.length = length; }
+		public AnimationState(float length) { this.length = length; }
 		public WrapMode wrapMode { get; set; }
 		public float length { get; }
 		public float speed { get; set; } = 1f;
@@ -62,7 +61,7 @@ namespace UnityEngine
 		/// <summary>The clips that the scene gives the model.</summary>
 		public Dictionary<string, AnimationState> clips = new Dictionary<string, AnimationState>();
 		public AnimationState this[string name] { get { AnimationState s; return clips.TryGetValue(name, out s) ? s : null; } }
-		public void AddClip(string name, float length) { clips[name] = new AnimationState(name, length); }
+		public void AddClip(string name, float length) { clips[name] = new AnimationState(length); }
 		public void CrossFade(string animation) { Play(animation); }
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
 		public void Play(string animation)

@@ -206,7 +206,7 @@ namespace UnityEngine
 		public AddComponentMenu(string menuName) { }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal List<Transform> children = new List<Transform>();
 		Transform _parent;
@@ -234,7 +234,6 @@ namespace UnityEngine
 			foreach (Transform t in children) if (t.name == name && t) return t;
 			return null;
 		}
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		internal Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
 		public Vector3 position
