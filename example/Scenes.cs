@@ -13,6 +13,7 @@ public static partial class Scenes
 		Menu("Scena_lore", typeof(Scena_lore));
 		Menu("Scena_load", typeof(Scena_load));
 		Menu("Scena_final", typeof(Scena_final));
+		Menu("leaderboardList", typeof(ScoreloopLeaderboard));
 		for (int n = 1; n <= 5; n++) Level("Scena0" + n);
 	}
 

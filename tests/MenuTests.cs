@@ -71,13 +71,16 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void ScoreloopCantBeLoadedAndTheMenuStays()
+	public void ScoreloopOpensTheLeaderboardAndBackReturns()
 	{
 		Game.Start();
 		Game.Tap("Start");
-		string output = Run(() => Game.Tap("Scoreloop"));
-		Assert.Contains("Level 'leaderboardList' couldn't be loaded", output);
-		Host.Wait(0.1f);
+		Game.Tap("Scoreloop");
+		Assert.Equal("leaderboardList", Application.loadedLevelName);
+		string screen = Host.Show();
+		Assert.Contains("label \"Scoreloop leaderboard\"", screen);
+		Assert.Contains("label \"No scores\"", screen);
+		Game.Tap("Back");
 		Assert.Equal("Scena_menu", Application.loadedLevelName);
 		Assert.Contains("button \"Play\"", Host.Show());
 	}
