@@ -14,7 +14,6 @@ public static class Host
 	{
 		Screen.width = 1024;
 		Screen.height = 768;
-		Input.multiTouchEnabled = true;
 		PlayerPrefs.file = prefsFile;
 		Engine.Reset();
 		held = null;

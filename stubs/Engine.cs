@@ -201,7 +201,7 @@ namespace UnityEngine
 		public static List<Touch> next = new List<Touch>();
 		static Touch[] current = new Touch[0];
 		static bool mouseDown;
-		public static bool multiTouchEnabled { get; set; } = true;
+		public static bool multiTouchEnabled { get; } = true;
 		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
 		public static int touchCount { get { return current.Length; } }
 		public static Touch GetTouch(int index) { return current[index]; }
