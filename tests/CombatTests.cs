@@ -276,7 +276,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void TShootManagerShootsTheAttacksProjectileOrItsNumberAndTimesOutPhysicalOnes()
+	public void TShootManagerShootsTheAttacksProjectileOrItsNumberAndTimesOutPhysicalOnesFirst()
 	{
 		Game.Start();
 		TShootManager shoot = new GameObject("ShootManager").AddComponent<TShootManager>();
@@ -295,8 +295,10 @@ public class CombatTests
 		Host.Wait(0.2f);
 		Assert.Null(GameObject.Find("p2"));
 		Assert.Null(GameObject.Find("own"));
-		Host.Wait(4);
+		Host.Wait(1.8f);
 		Assert.NotNull(GameObject.Find("p3"));
+		Host.Wait(0.2f);
+		Assert.Null(GameObject.Find("p3"));
 	}
 
 	/// <summary>The damage of a 10-point hit of that type, where physical defence is 1000 and magic defence 0.</summary>

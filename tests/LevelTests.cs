@@ -105,12 +105,19 @@ public class LevelTests
 		TapShow(44, 331);
 		Host.Tap(500, 188);
 		Host.Tap(500, 265);
+		Host.Tap(576, 341); // Dexterity's "-": nothing given to take back
 		Game.Tap("Confirm");
-		Assert.Equal(new[] { 11, 11, 1 }, new[] { p.forca, p.constituicao, p.ptsDestribuir });
+		Assert.Equal(new[] { 11, 11, 10, 1 }, new[] { p.forca, p.constituicao, p.dextreza, p.ptsDestribuir });
 		Assert.True(p.danoFisico > damage);
 		Assert.Equal(11, PlayerPrefs.GetInt("constituicao"));
 		Assert.Equal(1, PlayerPrefs.GetInt("ptsDestribuir"));
 		Assert.Contains("label \"Lvl: 2\"", Host.Show());
+
+		TapShow(44, 331);
+		Host.Tap(500, 188);
+		Game.Tap("Confirm");
+		Assert.DoesNotContain("texture lvlup", Host.Show());
+		Assert.Contains("label \"Lvl: 2\"", TapShow(44, 331)); // the spent icon's place opens nothing
 	}
 
 	[Fact]

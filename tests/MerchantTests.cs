@@ -77,7 +77,7 @@ public class MerchantTests
 	[Fact]
 	public void InventoryShowsTabsHelpAndEquipsOrUnequips()
 	{
-		TAtributos a = Play(("it13dsp", 1));
+		TAtributos a = Play(("it13dsp", 1), ("it17dsp", 1));
 		Assert.Contains("texture tab1 ", Open("Invetory"));
 		Assert.Contains("label \"Strength :10\"", TapTexture("tab1", 0.5f));
 		Assert.Contains("label \"Armor:" + a.defesaFisico + "\"", TapTexture("tab2", 0.85f));
@@ -95,6 +95,13 @@ public class MerchantTests
 		Game.Tap("Unequip");
 		Assert.Equal(armor, a.defesaFisico);
 		Assert.Equal(0, PlayerPrefs.GetInt("it13crg"));
+		float life = a.vidaPontos;
+		TapTexture("ring04");
+		Game.Tap("Equip");
+		Assert.True(a.vidaPontos > life);
+		TapTexture("ring04");
+		Game.Tap("Unequip");
+		Assert.Equal(life, a.vidaPontos); // the amulet's bonus goes with it
 		Assert.Contains("label \"Village Tunic\"", TapTexture("armor01"));
 		Assert.DoesNotContain("Unequip", Buttons());
 		Assert.Contains("Close", Buttons());

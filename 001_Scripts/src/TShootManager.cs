@@ -41,9 +41,7 @@ public class TShootManager : MonoBehaviour {
 		TImpact impact = (TImpact)((GameObject)instance.gameObject).GetComponent(typeof(TImpact));
 		impact.ataqueStruct = aAtaque;
 		
-		if(aAtaque.tipo == 1) {
-			Destroy(instance.gameObject, tempoDestroi);
-		}
+		Destroy(instance.gameObject, tempoDestroi);
 	}
 	
 	public Transform AtivaShield(Transform aTrans, TAtaqueStruct aAtaque) {

@@ -452,7 +452,7 @@ public class  TAtributos : MonoBehaviour{
 	}
 	
 	void CheckDistribuir(Vector2 aPos){
-		if(new Rect(rectdistribuir).Contains(aPos)){
+		if(ptsDestribuir>0 && new Rect(rectdistribuir).Contains(aPos)){
 			TGameManager.instance.guiStatus = 7;
 			distribuiObj.ResetValues();
 			SendMessage("UnRegisterGUIRect",rectdistribuir,SendMessageOptions.DontRequireReceiver);
@@ -543,23 +543,24 @@ public class  TAtributos : MonoBehaviour{
 		}
 		
 		//attr from itens
+		forcaPlus = constituicaoPlus = agilidadePlus = dextrezaPlus = inteligenciaPlus = mentalidadePlus = 0;
 		if(inventario!=null){
 			foreach(TItem it in inventario.itensEmUso){
 				if(it.allAttrPlus>0){
 					if(it.tipoIncrease==1){
-						forcaPlus = it.allAttrPlus;
-						constituicaoPlus = it.allAttrPlus;
-						agilidadePlus = it.allAttrPlus;
-						dextrezaPlus = it.allAttrPlus;
-						inteligenciaPlus = it.allAttrPlus;
-						mentalidadePlus = it.allAttrPlus;
+						forcaPlus += it.allAttrPlus;
+						constituicaoPlus += it.allAttrPlus;
+						agilidadePlus += it.allAttrPlus;
+						dextrezaPlus += it.allAttrPlus;
+						inteligenciaPlus += it.allAttrPlus;
+						mentalidadePlus += it.allAttrPlus;
 					}else{
-						forcaPlus = (int)TUtil.GetValorFromPercent(forca,it.allAttrPlus);
-						constituicaoPlus = (int)TUtil.GetValorFromPercent(constituicao,it.allAttrPlus);
-						agilidadePlus = (int)TUtil.GetValorFromPercent(agilidade,it.allAttrPlus);
-						dextrezaPlus = (int)TUtil.GetValorFromPercent(dextreza,it.allAttrPlus);
-						inteligenciaPlus = (int)TUtil.GetValorFromPercent(inteligencia,it.allAttrPlus);
-						mentalidadePlus = (int)TUtil.GetValorFromPercent(mentalidade,it.allAttrPlus);
+						forcaPlus += (int)TUtil.GetValorFromPercent(forca,it.allAttrPlus);
+						constituicaoPlus += (int)TUtil.GetValorFromPercent(constituicao,it.allAttrPlus);
+						agilidadePlus += (int)TUtil.GetValorFromPercent(agilidade,it.allAttrPlus);
+						dextrezaPlus += (int)TUtil.GetValorFromPercent(dextreza,it.allAttrPlus);
+						inteligenciaPlus += (int)TUtil.GetValorFromPercent(inteligencia,it.allAttrPlus);
+						mentalidadePlus += (int)TUtil.GetValorFromPercent(mentalidade,it.allAttrPlus);
 					}
 				}
 			}

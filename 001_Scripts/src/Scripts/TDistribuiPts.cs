@@ -49,7 +49,7 @@ public class TDistribuiPts
 		rectBtn.x += rectBtn.width + 4;
 		rectBtn.height = Screen.height * 0.09f;
 		if (GUI.Button(rectBtn, "-")) 
-			if (pts < atributos.ptsDestribuir)  {forca -= 1; pts += 1;}
+			if (pts < atributos.ptsDestribuir && forca > 0)  {forca -= 1; pts += 1;}
 		
 		//Vitality
 		strAux = "Vitality:" + atributos.constituicao.ToString();
@@ -65,7 +65,7 @@ public class TDistribuiPts
 		rectBtn.x += rectBtn.width + 4;
 		rectBtn.height = Screen.height * 0.09f;
 		if (GUI.Button(rectBtn, "-")) 
-			if (pts < atributos.ptsDestribuir)  {constituicao -= 1; pts += 1;}	
+			if (pts < atributos.ptsDestribuir && constituicao > 0)  {constituicao -= 1; pts += 1;}	
 		
 		//Dexterity
 		strAux = "Dexterity:" + atributos.dextreza.ToString();
@@ -81,7 +81,7 @@ public class TDistribuiPts
 		rectBtn.x += rectBtn.width + 4;
 		rectBtn.height = Screen.height * 0.09f;
 		if (GUI.Button(rectBtn, "-")) 
-			if (pts < atributos.ptsDestribuir)  {dextreza -= 1; pts += 1;}
+			if (pts < atributos.ptsDestribuir && dextreza > 0)  {dextreza -= 1; pts += 1;}
 		
 		//Agility
 		strAux = "Agility:" + atributos.agilidade.ToString();
@@ -97,7 +97,7 @@ public class TDistribuiPts
 		rectBtn.x += rectBtn.width + 4;
 		rectBtn.height = Screen.height * 0.09f;
 		if (GUI.Button(rectBtn, "-")) 
-			if (pts < atributos.ptsDestribuir)  {agilidade -= 1; pts += 1;}						
+			if (pts < atributos.ptsDestribuir && agilidade > 0)  {agilidade -= 1; pts += 1;}						
 		
 		//Intelligence
 		strAux = "Intelligence:" + atributos.inteligencia.ToString();
@@ -113,7 +113,7 @@ public class TDistribuiPts
 		rectBtn.x += rectBtn.width + 4;
 		rectBtn.height = Screen.height * 0.09f;
 		if (GUI.Button(rectBtn, "-")) 
-			if (pts < atributos.ptsDestribuir)  {inteligencia -= 1; pts += 1;}						
+			if (pts < atributos.ptsDestribuir && inteligencia > 0)  {inteligencia -= 1; pts += 1;}						
 		
 		//Mentality
 		strAux = "Mentality:" + atributos.mentalidade.ToString();
@@ -129,7 +129,7 @@ public class TDistribuiPts
 		rectBtn.x += rectBtn.width + 4;
 		rectBtn.height = Screen.height * 0.09f;
 		if (GUI.Button(rectBtn, "-")) 
-			if (pts < atributos.ptsDestribuir)  {mentalidade -= 1; pts += 1;}						
+			if (pts < atributos.ptsDestribuir && mentalidade > 0)  {mentalidade -= 1; pts += 1;}						
 		
 		//Btn Cancel
 		if (GUI.Button(new Rect(Screen.width / 10 * 0.5f, Screen.height / 10 * 8.8f, Screen.width * 0.2f, Screen.height * 0.1f), "Cancel"))        
