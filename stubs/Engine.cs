@@ -190,7 +190,8 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public Touch(Vector2 position, TouchPhase phase) { this.position = position; this.phase = phase; }
+		public Touch(Vector2 position, TouchPhase phase, int fingerId = 0) { this.position = position; this.phase = phase; this.fingerId = fingerId; }
+		public int fingerId { get; }
 		public TouchPhase phase { get; }
 		public Vector2 position { get; }
 	}

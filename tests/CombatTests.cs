@@ -68,6 +68,15 @@ public class CombatTests
 		Vector3 stop = player.position;
 		Host.Wait(1);
 		Assert.InRange(Vector3.Distance(stop, player.position), 0, 0.05f);
+
+		// another finger was down first and lifts: the joystick keeps to its own finger
+		Action<Touch[]> frame = touches => { Input.next.Clear(); Input.next.AddRange(touches); Engine.Step(); };
+		Vector2 other = new Vector2(500, 400), centre = new Vector2(100, 100), left = new Vector2(50, 100);
+		frame(new[] { new Touch(other, TouchPhase.Began, 1) });
+		frame(new[] { new Touch(other, TouchPhase.Stationary, 1), new Touch(centre, TouchPhase.Began, 2) });
+		frame(new[] { new Touch(other, TouchPhase.Ended, 1), new Touch(left, TouchPhase.Moved, 2) });
+		frame(new[] { new Touch(left, TouchPhase.Moved, 2) });
+		Assert.Equal(-1, Get<Joystick>("Joystick").GetAxis().x, 3);
 	}
 
 	[Fact]
@@ -97,6 +106,9 @@ public class CombatTests
 		Host.Wait(0.2f);
 		Assert.False(model.enabled);
 		Host.Wait(bot.deadTime + 20.1f - Time.time);
+		Assert.True(bot.isDead); // the player is still near its spawn
+		player.position = new Vector3(0, 0.075f, -2.5f);
+		Host.Wait(0.04f);
 		Assert.False(bot.isDead);
 		Assert.True(model.enabled);
 		Assert.InRange(Vector3.Distance(bot.transform.position, new Vector3(0.25f, 0.075f, 0.6f)), 0, 0.05f);
@@ -187,6 +199,24 @@ public class CombatTests
 		player.GetComponent<Player_CameraRelative>().TakeHit(new TAtaqueStruct { dano = 100000 }); // dead: no more attacks
 		Host.Wait(1.5f);
 		for (int i = 0; i < 40; i++) { Host.Wait(0.2f); Assert.False(bot.IsPlaying("atack")); }
+	}
+
+	[Fact]
+	public void AWanderingBotTurnedAwayFromItsTargetLooksForWallsTowardTheTarget()
+	{
+		Transform player = Play();
+		BotAI bot = Get<BotAI>("Bot2");
+		Vector3 spawn = bot.transform.position;
+		Host.Wait(2); // a bot near the player in the game's first seconds follows (lastHit starts at -1)
+		player.position = spawn - new Vector3(0, 0, 1.7f);
+		GameObject wall = new GameObject("wall");
+		wall.transform.position = spawn + new Vector3(0.09f, 0, 0); // 0.08 ahead of it once turned; its target lies to its left
+		wall.AddComponent<BoxCollider>().size = new Vector3(0.02f, 0.15f, 0.15f);
+		bot.transform.rotation = Quaternion.Euler(0, 90, 0);
+		foreach (var (field, value) in new (string, object)[] { ("targetPoint", spawn + new Vector3(0, 0, 0.5f)), ("isMovingAround", true), ("nextTimeToGetTarget", Time.time + 100) })
+			typeof(BotAI).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(bot, value);
+		Host.Wait(1);
+		Assert.True(bot.transform.position.z - spawn.z > 0.1f);
 	}
 
 	[Fact]

@@ -16,7 +16,7 @@ public class Joystick : MonoBehaviour
 
 	private Vector2 startingScreenCenter;
 
-	private int touchIndex;
+	private int touchIndex; // fingerId of the touch that holds the joystick
 
 	private Joystick[] otherJoysticks;
 
@@ -176,7 +176,7 @@ public class Joystick : MonoBehaviour
 				touch = Input.GetTouch(i);
 				if (gui.HitTest((Vector3)touch.position))
 				{
-					touchIndex = i;
+					touchIndex = touch.fingerId;
 					for (int j = 0; j < otherJoysticks.Length; j = checked(j + 1))
 					{
 						if ((UnityEngine.Object)otherJoysticks[j] != (UnityEngine.Object)this)
@@ -188,9 +188,12 @@ public class Joystick : MonoBehaviour
 				}
 			}
 		}
-		if (touchIndex != -1 && touchIndex < Input.touchCount)
+		for (i = 0; i < Input.touchCount && Input.GetTouch(i).fingerId != touchIndex; i = checked(i + 1))
 		{
-			touch = Input.GetTouch(touchIndex);
+		}
+		if (touchIndex != -1 && i < Input.touchCount)
+		{
+			touch = Input.GetTouch(i);
 			if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved)
 			{
 				Vector2 delta = touch.position - startingScreenCenter;

@@ -260,7 +260,7 @@ public class BotAI : MonoBehaviour
 			}
 			
 			//if time to renascer
-			if(atributosComp.deadTime < Time.time - renascerDelay && distanceFromPlayer > renascerDistFromPlayer)
+			if(atributosComp.deadTime < Time.time - renascerDelay && Vector3.Distance(originalPos, player.position) > renascerDistFromPlayer)
 			{
 				Renasce();
 				return;
@@ -469,7 +469,7 @@ public class BotAI : MonoBehaviour
 					if (dist > 0.1f)
 					{
 						Navigate2();
-						distTmp = targetPoint - transform.position;						
+						distTmp = transform.InverseTransformDirection(targetPoint - transform.position);						
 					}
 					else
 					{

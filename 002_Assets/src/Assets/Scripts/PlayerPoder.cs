@@ -72,7 +72,7 @@ public class PlayerPoder : MonoBehaviour
 		{
 			foreach (Touch touch in Input.touches)
 			{
-				aPos = new Vector2((float)touch.position.x, (float)Screen.height - (float)touch.position.y);
+				aPos = touch.position;
 				this.CheckPoder(aPos);
 			}
 		}
@@ -84,7 +84,7 @@ public class PlayerPoder : MonoBehaviour
 		for (int i = 0; i < 6; i++)
 		{
 			Rect rect = new Rect(TGameManager.instance.GetPoder(i).rect);
-			rect.y = (float)Screen.height - rect.y;
+			rect.y = (float)Screen.height - rect.y - rect.height;
 			Debug.Log(string.Concat(new object[]
 			{
 				" rect x",

@@ -153,7 +153,7 @@ public class BotAI_Copia : MonoBehaviour
 			}	
 			
 			//verifica se renasce distante do player ou depois de certo tempo
-			if ( atributosComp.deadTime < Time.time - renascerDelay || distanceFromPlayer > renascerDistFromPlayer ){
+			if ( atributosComp.deadTime < Time.time - renascerDelay || Vector3.Distance(originalPos, player.position) > renascerDistFromPlayer ){
 				Renasce();
 			}
 			
@@ -269,7 +269,7 @@ public class BotAI_Copia : MonoBehaviour
 						if ( dista > 0.1f ){
 							Navigate2();
 							
-							aux = (targetPoint - transform.position);
+							aux = transform.InverseTransformDirection(targetPoint - transform.position);
 							DebugLog(" navigate2" + " dist: " + dista  + " time:" + Time.time);
 						}else checado = true;
 						if ( CheckCollid(aux) ) checado = true;
