@@ -17,9 +17,7 @@ public class TShootManager : MonoBehaviour {
 
 	public void Atira(TAtaqueStruct aAtaque) {
 	
-		Rigidbody rProjectile = null;
-	
-		rProjectile = aAtaque.projectile;
+		Rigidbody rProjectile = aAtaque.projectile;
 	
 		if(rProjectile == null ) {
 			rProjectile = GetProjetil(aAtaque.projetil);
@@ -38,7 +36,7 @@ public class TShootManager : MonoBehaviour {
 			tempoDestroi = 2f;
 		}
 		
-		TImpact impact = (TImpact)((GameObject)instance.gameObject).GetComponent(typeof(TImpact));
+		TImpact impact = (TImpact)instance.gameObject.GetComponent(typeof(TImpact));
 		impact.ataqueStruct = aAtaque;
 		
 		Destroy(instance.gameObject, tempoDestroi);
@@ -50,7 +48,7 @@ public class TShootManager : MonoBehaviour {
 		
 		Transform child = instance.FindChild("Dometracks");
 		
-		TImpact impact = (TImpact)((GameObject)child.gameObject).GetComponent(typeof(TImpact));
+		TImpact impact = (TImpact)child.gameObject.GetComponent(typeof(TImpact));
 		impact.ataqueStruct= aAtaque;
 		
 		return instance;

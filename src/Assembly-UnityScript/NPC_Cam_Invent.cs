@@ -141,15 +141,13 @@ public class NPC_Cam_Invent : MonoBehaviour
     // Áreas da interface que podem ser clicadas.
 	public virtual void OnGUI()
 	{
-		bool t = true;
-	
 		// Define skin a ser usada de acordo com o dispositivo.
 		if(TGameManager.instance.isIpad3) GUI.skin = customSkin32;
 		else if(TGameManager.instance.isRetina) GUI.skin = customSkin22;
 		else GUI.skin = customSkin;
 
 
-		if (cam3.camera.enabled==t) {
+		if (cam3.enabled) {
 			
 			this.LoadTextures();
 

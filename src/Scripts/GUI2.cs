@@ -10,21 +10,17 @@ public class GUI2 : MonoBehaviour
 		GameObject labelObject = new GameObject("label");
 		GUITexture labelTexture = (GUITexture)labelObject.AddComponent(typeof(GUITexture));
 		labelObject.transform.localScale = Vector3.zero;
-		float labelX = (float)Screen.width * 0.6719f;
 		Rect insetX = labelTexture.pixelInset;
-		insetX.x = labelX;
+		insetX.x = Screen.width * 0.6719f;
 		labelTexture.pixelInset = (insetX);
-		int labelY = checked(Screen.height * 0);
 		Rect insetY = labelTexture.pixelInset;
-		insetY.y = (float)labelY;
+		insetY.y = Screen.height * 0;
 		labelTexture.pixelInset = (insetY);
-		float labelWidth = (float)Screen.width * 0.3281f;
 		Rect insetWidth = labelTexture.pixelInset;
-		insetWidth.width = labelWidth;
+		insetWidth.width = Screen.width * 0.3281f;
 		labelTexture.pixelInset = (insetWidth);
-		float labelHeight = (float)Screen.height * 0.4375f;
 		Rect insetHeight = labelTexture.pixelInset;
-		insetHeight.height = labelHeight;
+		insetHeight.height = Screen.height * 0.4375f;
 		labelTexture.pixelInset = (insetHeight);
 		labelTexture.texture = (Texture)Resources.Load("Textures/NewUI");
 	}

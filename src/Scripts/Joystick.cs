@@ -55,23 +55,21 @@ public class Joystick : MonoBehaviour
 			}
 			else if (Screen.width == 640)
 			{
-				offset = checked(offset + 160);
+				offset = offset + 160;
 			}
 			else if (Screen.width == 960)
 			{
-				offset = checked(offset + 480);
+				offset = offset + 480;
 			}
 			if (Screen.width == 960 || Screen.width == 640)
 			{
-				offset = checked((int)((float)offset - gui.pixelInset.width * 1.5f));
-				float alignedX = gui.pixelInset.x + (480f - gui.pixelInset.x - gui.pixelInset.width);
+				offset = (int)(offset - gui.pixelInset.width * 1.5f);
 				Rect insetX = gui.pixelInset;
-				insetX.x = alignedX;
-				gui.pixelInset = (insetX);
-				float doubledY = gui.pixelInset.y + gui.pixelInset.y;
+				insetX.x = gui.pixelInset.x + (480f - gui.pixelInset.x - gui.pixelInset.width);
+				gui.pixelInset = insetX;
 				Rect insetY = gui.pixelInset;
-				insetY.y = doubledY;
-				gui.pixelInset = (insetY);
+				insetY.y = gui.pixelInset.y + gui.pixelInset.y;
+				gui.pixelInset = insetY;
 			}
 			textures = this.GetComponentsInChildren(typeof(GUITexture));
 			IEnumerator offsetEnumerator = UnityRuntimeServices.GetEnumerator(textures);
@@ -83,34 +81,29 @@ public class Joystick : MonoBehaviour
 					item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(GUITexture));
 				}
 				GUITexture childTexture = (GUITexture)item;
-				float shiftedX = childTexture.pixelInset.x + (float)offset;
 				Rect childInset = childTexture.pixelInset;
-				childInset.x = shiftedX;
-				childTexture.pixelInset = (childInset);
+				childInset.x = childTexture.pixelInset.x + offset;
+				childTexture.pixelInset = childInset;
 				UnityRuntimeServices.Update(offsetEnumerator, childTexture);
 			}
 		}
 		else if (Screen.width == 960 || Screen.width == 640)
 		{
-			float doubledX = gui.pixelInset.x + gui.pixelInset.x;
 			Rect insetX = gui.pixelInset;
-			insetX.x = doubledX;
-			gui.pixelInset = (insetX);
-			float doubledY = gui.pixelInset.y + gui.pixelInset.y;
+			insetX.x = gui.pixelInset.x + gui.pixelInset.x;
+			gui.pixelInset = insetX;
 			Rect insetY = gui.pixelInset;
-			insetY.y = doubledY;
-			gui.pixelInset = (insetY);
+			insetY.y = gui.pixelInset.y + gui.pixelInset.y;
+			gui.pixelInset = insetY;
 		}
 		else if (Screen.width > 1500)
 		{
-			float doubledX = gui.pixelInset.x + gui.pixelInset.x;
 			Rect insetX = gui.pixelInset;
-			insetX.x = doubledX;
-			gui.pixelInset = (insetX);
-			float doubledY = gui.pixelInset.y + gui.pixelInset.y;
+			insetX.x = gui.pixelInset.x + gui.pixelInset.x;
+			gui.pixelInset = insetX;
 			Rect insetY = gui.pixelInset;
-			insetY.y = doubledY;
-			gui.pixelInset = (insetY);
+			insetY.y = gui.pixelInset.y + gui.pixelInset.y;
+			gui.pixelInset = insetY;
 		}
 		float scaleFactor = 1f;
 		if (Screen.width == 960 || Screen.width == 640)
@@ -131,15 +124,13 @@ public class Joystick : MonoBehaviour
 				scaledItem = Boo.Lang.Runtime.RuntimeServices.Coerce(scaledItem, typeof(GUITexture));
 			}
 			GUITexture scaledTexture = (GUITexture)scaledItem;
-			float scaledWidth = scaledTexture.pixelInset.width * scaleFactor;
 			Rect widthInset = scaledTexture.pixelInset;
-			widthInset.width = scaledWidth;
-			scaledTexture.pixelInset = (widthInset);
+			widthInset.width = scaledTexture.pixelInset.width * scaleFactor;
+			scaledTexture.pixelInset = widthInset;
 			UnityRuntimeServices.Update(scaleEnumerator, scaledTexture);
-			float scaledHeight = scaledTexture.pixelInset.height * scaleFactor;
 			Rect heightInset = scaledTexture.pixelInset;
-			heightInset.height = scaledHeight;
-			scaledTexture.pixelInset = (heightInset);
+			heightInset.height = scaledTexture.pixelInset.height * scaleFactor;
+			scaledTexture.pixelInset = heightInset;
 			UnityRuntimeServices.Update(scaleEnumerator, scaledTexture);
 		}
 		startingPosition = new Vector2(gui.pixelInset.x, gui.pixelInset.y);
@@ -171,15 +162,15 @@ public class Joystick : MonoBehaviour
 		int i;
 		if (touchIndex == -1)
 		{
-			for (i = 0; i < Input.touchCount; i = checked(i + 1))
+			for (i = 0; i < Input.touchCount; i++)
 			{
 				touch = Input.GetTouch(i);
-				if (gui.HitTest((Vector3)touch.position))
+				if (gui.HitTest(touch.position))
 				{
 					touchIndex = touch.fingerId;
-					for (int j = 0; j < otherJoysticks.Length; j = checked(j + 1))
+					for (int j = 0; j < otherJoysticks.Length; j++)
 					{
-						if ((UnityEngine.Object)otherJoysticks[j] != (UnityEngine.Object)this)
+						if (otherJoysticks[j] != this)
 						{
 							otherJoysticks[j].TouchTaken(touchIndex);
 						}
@@ -188,7 +179,7 @@ public class Joystick : MonoBehaviour
 				}
 			}
 		}
-		for (i = 0; i < Input.touchCount && Input.GetTouch(i).fingerId != touchIndex; i = checked(i + 1))
+		for (i = 0; i < Input.touchCount && Input.GetTouch(i).fingerId != touchIndex; i++)
 		{
 		}
 		if (touchIndex != -1 && i < Input.touchCount)
@@ -203,51 +194,45 @@ public class Joystick : MonoBehaviour
 					delta.x = Mathf.Cos(angle) * radius;
 					delta.y = Mathf.Sin(angle) * radius;
 				}
-				float newX = delta.x + startingPosition.x;
 				Rect insetX = gui.pixelInset;
-				insetX.x = newX;
-				gui.pixelInset = (insetX);
-				float newY = delta.y + startingPosition.y;
+				insetX.x = delta.x + startingPosition.x;
+				gui.pixelInset = insetX;
 				Rect insetY = gui.pixelInset;
-				insetY.y = newY;
-				gui.pixelInset = (insetY);
+				insetY.y = delta.y + startingPosition.y;
+				gui.pixelInset = insetY;
 			}
 			else if (touch.phase == TouchPhase.Canceled || touch.phase == TouchPhase.Ended)
 			{
 				touchIndex = -1;
-				float resetX = startingPosition.x;
 				Rect insetX = gui.pixelInset;
-				insetX.x = resetX;
-				gui.pixelInset = (insetX);
-				float resetY = startingPosition.y;
+				insetX.x = startingPosition.x;
+				gui.pixelInset = insetX;
 				Rect insetY = gui.pixelInset;
-				insetY.y = resetY;
-				gui.pixelInset = (insetY);
+				insetY.y = startingPosition.y;
+				gui.pixelInset = insetY;
 			}
 		}
 		else
 		{
 			touchIndex = -1;
-			float resetX = startingPosition.x;
 			Rect insetX = gui.pixelInset;
-			insetX.x = resetX;
-			gui.pixelInset = (insetX);
-			float resetY = startingPosition.y;
+			insetX.x = startingPosition.x;
+			gui.pixelInset = insetX;
 			Rect insetY = gui.pixelInset;
-			insetY.y = resetY;
-			gui.pixelInset = (insetY);
+			insetY.y = startingPosition.y;
+			gui.pixelInset = insetY;
 		}
 	}
 
 	public virtual Vector3 GetAxis()
 	{
-		Vector3 displacement = new Vector3(gui.pixelInset.x, gui.pixelInset.y, (float)0) - (Vector3)startingPosition;
+		Vector3 displacement = new Vector3(gui.pixelInset.x, gui.pixelInset.y, 0) - (Vector3)startingPosition;
 		return (!(displacement.magnitude >= deadZoneRadius)) ? Vector3.zero : (displacement / radius);
 	}
 
 	public virtual bool ContainsPosition(Vector2 touchPosition)
 	{
-		return gui.HitTest((Vector3)touchPosition);
+		return gui.HitTest(touchPosition);
 	}
 
 	public virtual void TouchTaken(int takenTouchIndex)
@@ -255,28 +240,26 @@ public class Joystick : MonoBehaviour
 		if (touchIndex == takenTouchIndex)
 		{
 			touchIndex = -1;
-			float resetX = startingPosition.x;
 			Rect insetX = gui.pixelInset;
-			insetX.x = resetX;
-			gui.pixelInset = (insetX);
-			float resetY = startingPosition.y;
+			insetX.x = startingPosition.x;
+			gui.pixelInset = insetX;
 			Rect insetY = gui.pixelInset;
-			insetY.y = resetY;
-			gui.pixelInset = (insetY);
+			insetY.y = startingPosition.y;
+			gui.pixelInset = insetY;
 		}
 	}
 
 	public virtual Rect GetGuiTextureRect()
 	{
 		Rect result = new Rect(gui.pixelInset.x, gui.pixelInset.y, gui.pixelInset.width, gui.pixelInset.height);
-		result.y = (float)Screen.height - (result.y + result.height);
+		result.y = Screen.height - (result.y + result.height);
 		return result;
 	}
 
 	public virtual Rect GetGuiBgTextureRect()
 	{
 		Rect result = new Rect(guiBG.pixelInset.x, guiBG.pixelInset.y, guiBG.pixelInset.width, guiBG.pixelInset.height);
-		result.y = (float)Screen.height - (result.y + result.height);
+		result.y = Screen.height - (result.y + result.height);
 		result.width = result.width + result.width * 0.15f;
 		result.y = result.y - result.height * 0.15f;
 		result.height = result.height + result.height * 0.3f;

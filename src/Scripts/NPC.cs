@@ -37,42 +37,39 @@ public class NPC : MonoBehaviour
 		cam5.enabled = false;
 		camMapa = GameObject.Find("CameraGate").camera;
 		camMapa.enabled = false;
-		textureMerchant = (Resources.Load("Textures/UI_merchant", typeof(Texture2D))) as Texture2D;
-		textureAncient = (Resources.Load("Textures/UI_ancient", typeof(Texture2D))) as Texture2D;
-		boxCollider = (GetComponent(typeof(BoxCollider))) as BoxCollider;
-		fullRect = new Rect((float)0, (float)0, (float)Screen.width * 0.07f, (float)Screen.height * 0.08f);
+		textureMerchant = Resources.Load("Textures/UI_merchant", typeof(Texture2D)) as Texture2D;
+		textureAncient = Resources.Load("Textures/UI_ancient", typeof(Texture2D)) as Texture2D;
+		boxCollider = GetComponent(typeof(BoxCollider)) as BoxCollider;
+		fullRect = new Rect(0, 0, Screen.width * 0.07f, Screen.height * 0.08f);
 	}
 
 	public virtual void OnGUI()
 	{
-		if ((UnityEngine.Object)Camera.main == (UnityEngine.Object)null)
+		if (Camera.main == null)
 		{
 			return;
 		}
-		if ((UnityEngine.Object)textureMerchant == (UnityEngine.Object)null)
+		if (textureMerchant == null)
 		{
 			return;
 		}
-		float x = transform.position.x;
-		float y = transform.position.y;
-		Vector3 position = transform.position;
-		Vector3 labelPosition = new Vector3(x, y, position.z);
-		if ((UnityEngine.Object)boxCollider != (UnityEngine.Object)null)
+		Vector3 labelPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		if (boxCollider != null)
 		{
 			labelPosition.y = labelPosition.y + boxCollider.size.y * 3.5f;
 		}
 		thisVector = Camera.main.WorldToScreenPoint(labelPosition);
 		thisVector.x = thisVector.x - fullRect.width / 2;
-		thisVector.y = (float)Screen.height - thisVector.y;
-		if (!(thisVector.x < 0) && !(thisVector.x >= (float)Screen.width))
+		thisVector.y = Screen.height - thisVector.y;
+		if (!(thisVector.x < 0) && !(thisVector.x >= Screen.width))
 		{
 			if (isAncient)
 			{
-				UnityEngine.GUI.DrawTexture(new Rect(thisVector.x, thisVector.y, (float)Screen.width * 0.15f, (float)Screen.height * 0.04f), (Texture)textureAncient);
+				GUI.DrawTexture(new Rect(thisVector.x, thisVector.y, Screen.width * 0.15f, Screen.height * 0.04f), textureAncient);
 			}
 			else
 			{
-				UnityEngine.GUI.DrawTexture(new Rect(thisVector.x, thisVector.y, (float)Screen.width * 0.15f, (float)Screen.height * 0.04f), (Texture)textureMerchant);
+				GUI.DrawTexture(new Rect(thisVector.x, thisVector.y, Screen.width * 0.15f, Screen.height * 0.04f), textureMerchant);
 			}
 		}
 	}

@@ -381,7 +381,7 @@ public class BotAI : MonoBehaviour
 		
 		if(isTakingHit)
 		{
-			if(! ReferenceEquals(ataqueSofrido, null) )
+			if(ataqueSofrido != null)
 			{
 				//alguns ataques magicos nao pussuem impacto fisico e animacao de hit
 				if(tigerGo.animation["hit"] != null && !impactForceShieldAplayed && !ataqueSofrido.impactForceAplayed)
@@ -631,14 +631,14 @@ public class BotAI : MonoBehaviour
 	{
 		//Se ja é o ultimo ponto adicionado, o método retorna zero e para de seguir
 		//caso nao, avança para o proximo ponto do path
-		if (checked(currentIdxPath + 1) >= playerPath.length) 
+		if (currentIdxPath + 1 >= playerPath.length) 
 		{
 			SetIsFollowing(false);
 			return Vector3.zero;
 		}
 		else
 		{
-			currentIdxPath = checked(currentIdxPath + 1);
+			currentIdxPath = currentIdxPath + 1;
 			
 			Vector3 vec = (Vector3)playerPath[currentIdxPath];
 			return vec;
@@ -719,13 +719,13 @@ public class BotAI : MonoBehaviour
 	
 	public virtual void FeedPath()
 	{
-		if(ReferenceEquals(playerPath, null) == true)
+		if(playerPath == null)
 			return;
 		
 		if(playerPath.length == 0)
 			return;
 		
-		var vecNow =(Vector3)playerPath[checked(playerPath.length-1)];
+		var vecNow =(Vector3)playerPath[playerPath.length-1];
 		
 		
 		//se houver distancia entre o ultimo ponto do path e o player , adciona um path novo
@@ -755,7 +755,7 @@ public class BotAI : MonoBehaviour
 			//se a direção é permitida, aponta o target para o player e ajusta currentIdxPath para obter o último ponto do path 
 			if(CheckRayCast(dir) == true)
 			{
-				currentIdxPath = checked(playerPath.length - 1);
+				currentIdxPath = playerPath.length - 1;
 				targetPoint = pathVec;
 			}
 		}
@@ -866,9 +866,9 @@ public class BotAI : MonoBehaviour
 		{
 			//Se o ataque for fisico, aplica dano fisico, caso contrario aplica dano magico.
 			if(aAtaque.tipo == 0 || aAtaque.tipo == 1)
-				atributosComp.ApplayDano(checked((int)aAtaque.dano), 0);
+				atributosComp.ApplayDano((int)aAtaque.dano, 0);
 			else
-				atributosComp.ApplayDano(0, checked((int)aAtaque.dano));
+				atributosComp.ApplayDano(0, (int)aAtaque.dano);
 			
 			
 			//se morreu
@@ -880,10 +880,10 @@ public class BotAI : MonoBehaviour
 				gameObject.name = "Ground";
 				
 				//define xp e grana distribuida
-				float xpDistribuida = (float) atributosComp.xp;
+				float xpDistribuida = atributosComp.xp;
 				xpDistribuida = (xpDistribuida /20) + 4;
-				xpDistribuida = xpDistribuida + TUtil.GetValorFromPercent(xpDistribuida, (float)Random.Range(20,35));
-				atributosComp.granaDistribuida = checked((int)xpDistribuida);
+				xpDistribuida = xpDistribuida + TUtil.GetValorFromPercent(xpDistribuida, Random.Range(20,35));
+				atributosComp.granaDistribuida = (int)xpDistribuida;
 				
 				//manda msg para dar xp e grana para o player
 				aAtaque.transfOrigem.gameObject.SendMessage("TakeXP", atributosComp, SendMessageOptions.DontRequireReceiver);

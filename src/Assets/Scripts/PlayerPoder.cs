@@ -15,21 +15,21 @@ public class PlayerPoder : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		float num = 0.09f * (float)Screen.width;
-		float num2 = 0.13f * (float)Screen.height;
-		float num3 = (float)Screen.height - 2f * num - 4f;
-		float num4 = default(float);
-		float num5 = ((float)Screen.width - (3f * num + 4f)) / 2f;
-		int num6 = 0;
+		float w = 0.09f * Screen.width;
+		float h = 0.13f * Screen.height;
+		float y = Screen.height - 2f * w - 4f;
+		float x;
+		float xInicio = (Screen.width - (3f * w + 4f)) / 2f;
+		int coluna = 0;
 		for (int i = 0; i < 6; i++)
 		{
 			if (i == 3)
 			{
-				num6 = 0;
-				num3 += num + 2f;
+				coluna = 0;
+				y += w + 2f;
 			}
-			num4 = num5 + num * (float)num6;
-			TGameManager.instance.GetPoder(i).rect = new Rect(num4, num3, num, num2);
+			x = xInicio + w * coluna;
+			TGameManager.instance.GetPoder(i).rect = new Rect(x, y, w, h);
 			if (TGameManager.instance.GetPoder(i).disponivel)
 			{
 				if (TGameManager.instance.GetPoder(i).iconeTexture == null)
@@ -53,7 +53,7 @@ public class PlayerPoder : MonoBehaviour
 			{
 				GUI.DrawTexture(TGameManager.instance.GetPoder(i).rect, this.slotEmpty);
 			}
-			num6++;
+			coluna++;
 		}
 	}
 
@@ -84,18 +84,8 @@ public class PlayerPoder : MonoBehaviour
 		for (int i = 0; i < 6; i++)
 		{
 			Rect rect = new Rect(TGameManager.instance.GetPoder(i).rect);
-			rect.y = (float)Screen.height - rect.y - rect.height;
-			Debug.Log(string.Concat(new object[]
-			{
-				" rect x",
-				rect.x,
-				" y",
-				rect.y,
-				" w: ",
-				rect.width,
-				" h ",
-				rect.height
-			}));
+			rect.y = Screen.height - rect.y - rect.height;
+			Debug.Log(" rect x" + rect.x + " y" + rect.y + " w: " + rect.width + " h " + rect.height);
 			if (rect.Contains(aPos))
 			{
 				Debug.Log(" contem");

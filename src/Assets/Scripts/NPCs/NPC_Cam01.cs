@@ -35,8 +35,6 @@ public class NPC_Cam01 : MonoBehaviour  {
 
 	public virtual void OnGUI()  {
 
-		bool isActive = true;
-
 		if (TGameManager.instance.isIpad3)
 			GUI.skin = customSkin32;
 		else if (TGameManager.instance.isRetina)
@@ -44,10 +42,10 @@ public class NPC_Cam01 : MonoBehaviour  {
 		else
 			GUI.skin = customSkin;
 
-		if (!cam2.camera.enabled)
+		if (!cam2.enabled)
 			FreeTextures();
 
-		if (cam2.camera.enabled == isActive) {
+		if (cam2.enabled) {
 
 			if (TGameManager.instance.npcAcionadoIsAncient) {
 				if (textureAncient == null)

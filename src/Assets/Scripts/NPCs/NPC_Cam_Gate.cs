@@ -106,7 +106,7 @@ public class NPC_Cam_Gate : MonoBehaviour  {
 					Application.LoadLevel("Scena_load");
 				
 				} else
-					msg = msg = "You need to be level 30.";
+					msg = "You need to be level 30.";
 			}
 
 			if (TGameManager.instance.isIpad3)

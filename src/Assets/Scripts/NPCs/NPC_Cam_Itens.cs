@@ -6,10 +6,10 @@ public class NPC_Cam_Itens : MonoBehaviour
 {
 	public virtual void Start()
 	{
-		GameObject gameObject = GameObject.Find("CameraRelative");
-		if (gameObject != null)
+		GameObject objCameraRelativa = GameObject.Find("CameraRelative");
+		if (objCameraRelativa != null)
 		{
-			this.player = gameObject.transform.FindChild("Player");
+			this.player = objCameraRelativa.transform.FindChild("Player");
 		}
 	}
 
@@ -19,7 +19,6 @@ public class NPC_Cam_Itens : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		bool flag = true;
 		if (TGameManager.instance.isIpad3)
 		{
 			GUI.skin = this.customSkin32;
@@ -32,14 +31,14 @@ public class NPC_Cam_Itens : MonoBehaviour
 		{
 			GUI.skin = this.customSkin;
 		}
-		if (this.cam4.camera.enabled == flag)
+		if (this.cam4.enabled)
 		{
 			if (this.ItensBG == null)
 			{
 				this.ItensBG = (Texture2D)Resources.Load("Textures/npc_itens", typeof(Texture2D));
 			}
-			GUI.DrawTexture(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), this.ItensBG);
-			if (GUI.Button(new Rect((float)(Screen.width / 10) * 5.7f, (float)(Screen.height / 10) * 8.8f, (float)Screen.width * 0.31f, (float)Screen.height * 0.1f), "OK"))
+			GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), this.ItensBG);
+			if (GUI.Button(new Rect(Screen.width / 10 * 5.7f, Screen.height / 10 * 8.8f, Screen.width * 0.31f, Screen.height * 0.1f), "OK"))
 			{
 				this.ItensBG = null;
 				Resources.UnloadUnusedAssets();
@@ -55,7 +54,7 @@ public class NPC_Cam_Itens : MonoBehaviour
 			this.ClickItem();
 			Color color = GUI.color;
 			GUI.color = new Color(1f, 0.6f, 0f, 1f);
-			GUI.Label(new Rect((float)(Screen.width / 10) * 0.4f, (float)(Screen.height / 10) * 6.9f, (float)Screen.width * 0.4f, (float)Screen.height * 0.2f), this.msg);
+			GUI.Label(new Rect(Screen.width / 10 * 0.4f, Screen.height / 10 * 6.9f, Screen.width * 0.4f, Screen.height * 0.2f), this.msg);
 			GUI.color = color;
 		}
 	}
@@ -71,51 +70,51 @@ public class NPC_Cam_Itens : MonoBehaviour
 			return;
 		}
 		TItem titem = null;
-		int itenslen = TGameManager.instance.GetItenslen();
-		int num = 0;
-		int num2 = 0;
+		int totalItens = TGameManager.instance.GetItenslen();
+		int alt = 0;
+		int larg = 0;
 		Rect position = default(Rect);
 		Texture2D texture2D = null;
-		int num3 = 0;
-		bool flag = false;
-		for (int i = 0; i < itenslen; i++)
+		int auxI = 0;
+		bool novos = false;
+		for (int i = 0; i < totalItens; i++)
 		{
 			titem = TGameManager.instance.GetItem(i);
 			if (titem.tipo == 2 || !this.playerInventario.HasItem(titem))
 			{
-				num3++;
-				position = new Rect((float)Screen.width * (0.52f + 0.097f * (float)num2), (float)Screen.height * (0.1f + 0.13f * (float)num), (float)Screen.width * 0.097f, (float)Screen.height * 0.13f);
+				auxI++;
+				position = new Rect(Screen.width * (0.52f + 0.097f * larg), Screen.height * (0.1f + 0.13f * alt), Screen.width * 0.097f, Screen.height * 0.13f);
 				texture2D = (Texture2D)Resources.Load("Textures/" + titem.icone, typeof(Texture2D));
 				GUI.DrawTexture(position, texture2D);
-				num2++;
-				if (num2 > 3)
+				larg++;
+				if (larg > 3)
 				{
-					num++;
-					num2 = 0;
+					alt++;
+					larg = 0;
 				}
 				if (this.lista == null)
 				{
 					this.lista = new UnityScript.Lang.Array();
-					flag = true;
+					novos = true;
 				}
-				if (flag)
+				if (novos)
 				{
 					titem.rectLoja = new Rect(position);
 					this.lista.Push(titem);
 				}
 			}
 		}
-		int num4 = 20 - num3;
-		for (int j = 0; j < num4; j++)
+		int dif = 20 - auxI;
+		for (int j = 0; j < dif; j++)
 		{
-			position = new Rect((float)Screen.width * (0.52f + 0.097f * (float)num2), (float)Screen.height * (0.1f + 0.13f * (float)num), (float)Screen.width * 0.097f, (float)Screen.height * 0.13f);
+			position = new Rect(Screen.width * (0.52f + 0.097f * larg), Screen.height * (0.1f + 0.13f * alt), Screen.width * 0.097f, Screen.height * 0.13f);
 			texture2D = (Texture2D)Resources.Load("Textures/pw00", typeof(Texture2D));
 			GUI.DrawTexture(position, texture2D);
-			num2++;
-			if (num2 > 3)
+			larg++;
+			if (larg > 3)
 			{
-				num++;
-				num2 = 0;
+				alt++;
+				larg = 0;
 			}
 		}
 	}
@@ -126,14 +125,14 @@ public class NPC_Cam_Itens : MonoBehaviour
 		{
 			return;
 		}
-		GUI.Label(new Rect((float)Screen.width * 0.05f, (float)Screen.height * 0.28f, (float)Screen.width * 0.3f, (float)Screen.height * 0.09f), this.itemSelecionado.nome);
-		GUI.Label(new Rect((float)Screen.width * 0.05f, (float)Screen.height * 0.4f, (float)Screen.width * 0.4f, (float)Screen.height * 0.12f), this.itemSelecionado.descricao);
-		GUI.Label(new Rect((float)Screen.width * 0.05f, (float)Screen.height * 0.55f, (float)Screen.width * 0.4f, (float)Screen.height * 0.12f), "Price: $" + this.itemSelecionado.preco);
+		GUI.Label(new Rect(Screen.width * 0.05f, Screen.height * 0.28f, Screen.width * 0.3f, Screen.height * 0.09f), this.itemSelecionado.nome);
+		GUI.Label(new Rect(Screen.width * 0.05f, Screen.height * 0.4f, Screen.width * 0.4f, Screen.height * 0.12f), this.itemSelecionado.descricao);
+		GUI.Label(new Rect(Screen.width * 0.05f, Screen.height * 0.55f, Screen.width * 0.4f, Screen.height * 0.12f), "Price: $" + this.itemSelecionado.preco);
 		if (this.itemSelecionado.levelRequired > 1)
 		{
-			GUI.Label(new Rect((float)Screen.width * 0.05f, (float)Screen.height * 0.6f, (float)Screen.width * 0.4f, (float)Screen.height * 0.12f), "Required level: " + this.itemSelecionado.levelRequired);
+			GUI.Label(new Rect(Screen.width * 0.05f, Screen.height * 0.6f, Screen.width * 0.4f, Screen.height * 0.12f), "Required level: " + this.itemSelecionado.levelRequired);
 		}
-		if (GUI.Button(new Rect((float)(Screen.width / 10) * 0.5f, (float)(Screen.height / 10) * 8.8f, (float)Screen.width * 0.2f, (float)Screen.height * 0.1f), "Buy"))
+		if (GUI.Button(new Rect(Screen.width / 10 * 0.5f, Screen.height / 10 * 8.8f, Screen.width * 0.2f, Screen.height * 0.1f), "Buy"))
 		{
 			if (this.itemSelecionado.tipo == 2 && this.itemSelecionado.qtd >= 10)
 			{
@@ -166,7 +165,7 @@ public class NPC_Cam_Itens : MonoBehaviour
 		{
 			foreach (Touch touch in Input.touches)
 			{
-				aPos = new Vector2((float)touch.position.x, (float)touch.position.y);
+				aPos = new Vector2(touch.position.x, touch.position.y);
 				this.CheckItem(aPos);
 			}
 		}
@@ -178,11 +177,11 @@ public class NPC_Cam_Itens : MonoBehaviour
 		{
 			return;
 		}
-		aPos.y = (float)Screen.height - aPos.y;
+		aPos.y = Screen.height - aPos.y;
 		TItem titem = null;
 		for (int i = 0; i < this.lista.length; i++)
 		{
-			titem = (this.lista[i] as TItem);
+			titem = this.lista[i] as TItem;
 			if (new Rect(titem.rectLoja).Contains(aPos))
 			{
 				this.itemSelecionado = titem;

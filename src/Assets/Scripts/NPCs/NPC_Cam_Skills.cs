@@ -6,10 +6,10 @@ public class NPC_Cam_Skills : MonoBehaviour
 {
 	public virtual void Start()
 	{
-		GameObject gameObject = GameObject.Find("CameraRelative");
-		if (gameObject != null)
+		GameObject objCameraRelativa = GameObject.Find("CameraRelative");
+		if (objCameraRelativa != null)
 		{
-			this.player = gameObject.transform.FindChild("Player");
+			this.player = objCameraRelativa.transform.FindChild("Player");
 		}
 	}
 
@@ -19,7 +19,6 @@ public class NPC_Cam_Skills : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		bool flag = true;
 		if (TGameManager.instance.isIpad3)
 		{
 			GUI.skin = this.customSkin32;
@@ -32,14 +31,14 @@ public class NPC_Cam_Skills : MonoBehaviour
 		{
 			GUI.skin = this.customSkin;
 		}
-		if (this.cam5.camera.enabled == flag)
+		if (this.cam5.enabled)
 		{
 			if (this.SkillsBG == null)
 			{
 				this.SkillsBG = (Texture2D)Resources.Load("Textures/npc_skills", typeof(Texture2D));
 			}
-			GUI.DrawTexture(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), this.SkillsBG);
-			if (GUI.Button(new Rect((float)(Screen.width / 10) * 5.5f, (float)(Screen.height / 10) * 8.5f, (float)Screen.width * 0.31f, (float)Screen.height * 0.1f), "OK"))
+			GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), this.SkillsBG);
+			if (GUI.Button(new Rect(Screen.width / 10 * 5.5f, Screen.height / 10 * 8.5f, Screen.width * 0.31f, Screen.height * 0.1f), "OK"))
 			{
 				this.SkillsBG = null;
 				Resources.UnloadUnusedAssets();
@@ -55,7 +54,7 @@ public class NPC_Cam_Skills : MonoBehaviour
 			this.ClickItem();
 			Color color = GUI.color;
 			GUI.color = new Color(1f, 0.6f, 0f, 1f);
-			GUI.Label(new Rect((float)(Screen.width / 10) * 5.1f, (float)(Screen.height / 10) * 7.2f, (float)Screen.width * 0.49f, (float)Screen.height * 0.14f), this.msg);
+			GUI.Label(new Rect(Screen.width / 10 * 5.1f, Screen.height / 10 * 7.2f, Screen.width * 0.49f, Screen.height * 0.14f), this.msg);
 			GUI.color = color;
 		}
 	}
@@ -71,36 +70,36 @@ public class NPC_Cam_Skills : MonoBehaviour
 			return;
 		}
 		TPoder tpoder = null;
-		int podereslen = TGameManager.instance.GetPodereslen();
-		int num = 0;
-		int num2 = 0;
+		int totalPoderes = TGameManager.instance.GetPodereslen();
+		int alt = 0;
+		int larg = 0;
 		Rect position = default(Rect);
 		Texture2D texture2D = null;
-		int num3 = 0;
-		bool flag = false;
-		for (int i = 0; i < podereslen; i++)
+		int auxI = 0;
+		bool novos = false;
+		for (int i = 0; i < totalPoderes; i++)
 		{
 			tpoder = TGameManager.instance.GetPoder(i);
-			num3++;
-			position = new Rect((float)Screen.width * (0.11f + 0.125f * (float)num2), (float)Screen.height * (0.22f + 0.16f * (float)num), (float)Screen.width * 0.097f, (float)Screen.height * 0.13f);
+			auxI++;
+			position = new Rect(Screen.width * (0.11f + 0.125f * larg), Screen.height * (0.22f + 0.16f * alt), Screen.width * 0.097f, Screen.height * 0.13f);
 			texture2D = (Texture2D)Resources.Load("Textures/" + tpoder.icone, typeof(Texture2D));
 			if (tpoder == this.itemSelecionado)
 			{
 				texture2D = (Texture2D)Resources.Load("Textures/" + tpoder.iconeSel, typeof(Texture2D));
 			}
 			GUI.DrawTexture(position, texture2D);
-			num2++;
-			if (num2 > 1)
+			larg++;
+			if (larg > 1)
 			{
-				num++;
-				num2 = 0;
+				alt++;
+				larg = 0;
 			}
 			if (this.lista == null)
 			{
 				this.lista = new UnityScript.Lang.Array();
-				flag = true;
+				novos = true;
 			}
-			if (flag)
+			if (novos)
 			{
 				tpoder.rectLoja = new Rect(position);
 				this.lista.Push(tpoder);
@@ -114,16 +113,16 @@ public class NPC_Cam_Skills : MonoBehaviour
 		{
 			return;
 		}
-		GUI.Label(new Rect((float)Screen.width * 0.525f, (float)Screen.height * 0.18f, (float)Screen.width * 0.3f, (float)Screen.height * 0.1f), this.itemSelecionado.nome);
-		GUI.Label(new Rect((float)Screen.width * 0.525f, (float)Screen.height * 0.25f, (float)Screen.width * 0.45f, (float)Screen.height * 0.2f), this.itemSelecionado.descricao);
+		GUI.Label(new Rect(Screen.width * 0.525f, Screen.height * 0.18f, Screen.width * 0.3f, Screen.height * 0.1f), this.itemSelecionado.nome);
+		GUI.Label(new Rect(Screen.width * 0.525f, Screen.height * 0.25f, Screen.width * 0.45f, Screen.height * 0.2f), this.itemSelecionado.descricao);
 		if (!this.itemSelecionado.disponivel)
 		{
-			GUI.Label(new Rect((float)Screen.width * 0.525f, (float)Screen.height * 0.42f, (float)Screen.width * 0.4f, (float)Screen.height * 0.08f), "Price: $" + this.itemSelecionado.preco);
+			GUI.Label(new Rect(Screen.width * 0.525f, Screen.height * 0.42f, Screen.width * 0.4f, Screen.height * 0.08f), "Price: $" + this.itemSelecionado.preco);
 			if (this.itemSelecionado.levelRequired > 1)
 			{
-				GUI.Label(new Rect((float)Screen.width * 0.525f, (float)Screen.height * 0.5f, (float)Screen.width * 0.4f, (float)Screen.height * 0.08f), "Required level: " + this.itemSelecionado.levelRequired);
+				GUI.Label(new Rect(Screen.width * 0.525f, Screen.height * 0.5f, Screen.width * 0.4f, Screen.height * 0.08f), "Required level: " + this.itemSelecionado.levelRequired);
 			}
-			if (GUI.Button(new Rect((float)(Screen.width / 10) * 5.25f, (float)(Screen.height / 10) * 6f, (float)Screen.width * 0.2f, (float)Screen.height * 0.1f), "Learn"))
+			if (GUI.Button(new Rect(Screen.width / 10 * 5.25f, Screen.height / 10 * 6f, Screen.width * 0.2f, Screen.height * 0.1f), "Learn"))
 			{
 				string text = this.playerInventario.LearnPoder(this.itemSelecionado);
 				if (text != null)
@@ -156,7 +155,7 @@ public class NPC_Cam_Skills : MonoBehaviour
 		{
 			foreach (Touch touch in Input.touches)
 			{
-				aPos = new Vector2((float)touch.position.x, (float)touch.position.y);
+				aPos = new Vector2(touch.position.x, touch.position.y);
 				this.CheckItem(aPos);
 			}
 		}
@@ -168,11 +167,11 @@ public class NPC_Cam_Skills : MonoBehaviour
 		{
 			return;
 		}
-		aPos.y = (float)Screen.height - aPos.y;
+		aPos.y = Screen.height - aPos.y;
 		TPoder tpoder = null;
 		for (int i = 0; i < this.lista.length; i++)
 		{
-			tpoder = (this.lista[i] as TPoder);
+			tpoder = this.lista[i] as TPoder;
 			if (new Rect(tpoder.rectLoja).Contains(aPos))
 			{
 				this.itemSelecionado = tpoder;

@@ -122,10 +122,9 @@ public class BotAI_Copia : MonoBehaviour
 	
 	// *** verifica o animation para saber se chegou em idle
 	public virtual IEnumerator CheckWalk() {
-		bool localAnimIsPlaying = true;
 		while (true) {
 
-			if ( tigerGo.animation.IsPlaying("walk") == localAnimIsPlaying ){
+			if ( tigerGo.animation.IsPlaying("walk") ){
 				if ( Vector3.Distance(transform.position, lastPosition) < 0.01f )	flagStop = true;
 				if ( distanceFromPlayer <= 0.12f ) flagStop = true;
 			}
@@ -138,8 +137,6 @@ public class BotAI_Copia : MonoBehaviour
 	}
 	
 	public virtual void Update () {
-		bool localAnimIsPlaying = true;
-		
 		if ( tigerGo == null ) return;
 
 		distanceFromPlayer = Vector3.Distance(transform.position,player.position);
@@ -164,7 +161,7 @@ public class BotAI_Copia : MonoBehaviour
 			if ( atributosPlayer.isGhost ) SetIsFollowing(false);
 		
 			// :::: inicia ataque
-			if ( distanceFromPlayer < atackDistance || tigerGo.animation.IsPlaying("atack") == localAnimIsPlaying ){ //inicia ataque
+			if ( distanceFromPlayer < atackDistance || tigerGo.animation.IsPlaying("atack") ){ //inicia ataque
 				if ( !atributosPlayer.isDead && !atributosPlayer.isGhost )	Atack();
 				else isAtacking = false;
 			}
@@ -481,9 +478,7 @@ public class BotAI_Copia : MonoBehaviour
 		
 		//verifica se player saiu da posicao no ultimo path
 		if ( Vector3.Distance(lastPath, player.position) > 0.1f ){
-			float a = player.position.x;
-            float b = player.position.y;
-			Vector3 positionToReach = new Vector3(a, b, player.position.z);	//cria copia
+			Vector3 positionToReach = new Vector3(player.position.x, player.position.y, player.position.z);	//cria copia
 			
 			// *** evitar super colisao x
 			float randomDif = Random.Range(-0.1f,0.1f);

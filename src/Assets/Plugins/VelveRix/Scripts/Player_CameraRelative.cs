@@ -166,7 +166,7 @@ public class Player_CameraRelative : MonoBehaviour {
 		{
 			if( TGameManager.instance.poderSelecionado != null && TGameManager.instance.poderSelecionado.dispara )
 			{
-				bool ret = Atack();
+				Atack();
 				TGameManager.instance.poderSelecionado.dispara = false;
 			}
 			
