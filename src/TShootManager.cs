@@ -31,7 +31,7 @@ public class TShootManager : MonoBehaviour {
 		// destroi o projetil em x segundos
 		float tempoDestroi = 4f;
 		
-		if(aAtaque.tipo == 1) {
+		if(aAtaque.tipo == TYPE_ATAQUE.FISICO) {
 			
 			tempoDestroi = 2f;
 		}

@@ -25,7 +25,7 @@ public class TImpact : MonoBehaviour
 			return;
 		}
 		
-		if (ataqueStruct.tipo == 4) //ataque especial
+		if (ataqueStruct.tipo == TYPE_ATAQUE.ESCUDO) //ataque especial
 		{
 			ataqueStruct.impact = this;
 			ataqueStruct.impactTime = Time.time;

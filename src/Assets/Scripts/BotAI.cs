@@ -388,7 +388,7 @@ public class BotAI : MonoBehaviour
 					if(!tigerGo.animation.IsPlaying("hit"))
 						tigerGo.animation.CrossFade("hit");
 				
-				if(ataqueSofrido.tipo == 4)
+				if(ataqueSofrido.tipo == eAtaqueTipo.arrowShield)
 				{
 					if(!impactForceShieldAplayed)
 					{
@@ -781,7 +781,7 @@ public class BotAI : MonoBehaviour
 		
 		if(magico)
 		{
-			obj.tipo = 3;
+			obj.tipo = TYPE_ATAQUE.MAGICO;
 			obj.dano = atributosComp.danoMagico;
 		}
 		
@@ -865,7 +865,7 @@ public class BotAI : MonoBehaviour
 		if(atributosComp != null)
 		{
 			//Se o ataque for fisico, aplica dano fisico, caso contrario aplica dano magico.
-			if(aAtaque.tipo == 0 || aAtaque.tipo == 1)
+			if(aAtaque.tipo == eAtaqueTipo.ataque1 || aAtaque.tipo == eAtaqueTipo.ataque2)
 				atributosComp.ApplayDano((int)aAtaque.dano, 0);
 			else
 				atributosComp.ApplayDano(0, (int)aAtaque.dano);
@@ -899,7 +899,7 @@ public class BotAI : MonoBehaviour
 				this.isTakingHit = true;
 			
 			//Efeitos do impacto
-			if(aAtaque.tipo == 4)
+			if(aAtaque.tipo == eAtaqueTipo.arrowShield)
 			{
 				this.isTakingHit = true;
 				impactForceShieldAplayed = false;

@@ -134,9 +134,9 @@ public class NPC_Cam_Itens : MonoBehaviour
 		}
 		if (GUI.Button(new Rect(Screen.width / 10 * 0.5f, Screen.height / 10 * 8.8f, Screen.width * 0.2f, Screen.height * 0.1f), "Buy"))
 		{
-			if (this.itemSelecionado.tipo == 2 && this.itemSelecionado.qtd >= 10)
+			if (this.itemSelecionado.tipo == 2 && this.itemSelecionado.qtd >= TItem.MAX_POCAO)
 			{
-				this.msg = "Max amount is " + 10;
+				this.msg = "Max amount is " + TItem.MAX_POCAO;
 				return;
 			}
 			string text = this.playerInventario.BuyItem(this.itemSelecionado);
