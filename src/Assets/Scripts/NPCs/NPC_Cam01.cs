@@ -12,15 +12,15 @@ public class NPC_Cam01 : MonoBehaviour  {
 	public Camera camMapa;
 
 	private Texture2D			textureAncient;
-	private Texture2D			someTexture;
+	private Texture2D			textureMerchant;
 	public GUISkin				customSkin;
 	public GUISkin				customSkin22;
 	public GUISkin				customSkin32;
 
 	public virtual void FreeTextures() {
 
-		if (someTexture != null)
-			someTexture = null;
+		if (textureMerchant != null)
+			textureMerchant = null;
 		
 		if (textureAncient != null)
 			textureAncient = null;
@@ -54,10 +54,10 @@ public class NPC_Cam01 : MonoBehaviour  {
 					GUI.DrawTexture(new Rect(0,0,Screen.width, Screen.height), textureAncient);
 
 			} else {
-				if (someTexture == null)
-					someTexture = Resources.Load("Textures/npc01", typeof(Texture2D)) as Texture2D;
-				if (someTexture != null)
-					GUI.DrawTexture(new Rect(0,0, Screen.width, Screen.height), someTexture);
+				if (textureMerchant == null)
+					textureMerchant = Resources.Load("Textures/npc01", typeof(Texture2D)) as Texture2D;
+				if (textureMerchant != null)
+					GUI.DrawTexture(new Rect(0,0, Screen.width, Screen.height), textureMerchant);
 			}
 
 			// OK

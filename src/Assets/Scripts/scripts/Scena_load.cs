@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class Scena_load : MonoBehaviour {
-	private Texture2D SkillsBG;
+	private Texture2D LoadingBG;
 	private bool flagLoad = false;
 	
 	private float startTime;
@@ -23,7 +23,7 @@ public class Scena_load : MonoBehaviour {
 				flagLoad = true;	
 				PlayerPrefs.SetString("cena", GameLoadControl.GetInstance().cenaToLoad);
 				
-				SkillsBG = null;	
+				LoadingBG = null;	
 			    Resources.UnloadUnusedAssets(); 				
 				Application.LoadLevel(GameLoadControl.GetInstance().cenaToLoad);
 			}
@@ -32,12 +32,12 @@ public class Scena_load : MonoBehaviour {
 	
 	void OnGUI()  {
 		if (Time.time >= (startTime + 0.2f)) {
-			if (SkillsBG == null) {
-				SkillsBG = (Texture2D) Resources.Load("Textures/Loading", typeof(Texture2D));
+			if (LoadingBG == null) {
+				LoadingBG = (Texture2D) Resources.Load("Textures/Loading", typeof(Texture2D));
 			}				
 		
-		    if (SkillsBG) {     
-		        GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), SkillsBG); 
+		    if (LoadingBG) {     
+		        GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), LoadingBG); 
 			}
 		}
 	}
