@@ -5,7 +5,7 @@ public class TItem {
 	public const int MAX_POCAO	= 10;
 
 	public int preco = 100;
-	public int precoBase = 10; // preÃ§o base para
+	public int precoBase = 10; // preço base para
 	public int precoTipo = 1; 
 	public int id, levelRequired = 1;
 	public string nome, icone, descricao, textura;
@@ -14,7 +14,7 @@ public class TItem {
 	public int qtd; // qtd de itens de healer
 	public int tipoIncrease = 1; // 1 - increase width | 2 - increase width
 	public bool emUso;
-	public bool padrao; // nÃ£o pode ser negado
+	public bool padrao; // não pode ser negado
 	public int tipo = 1; // 1 - traje | 2 - pocao
 	public bool carregando; // pode ser selecionado pra uso
 	public bool disponivel; // comprado

@@ -8,14 +8,14 @@ public class TPoder {
 	public float projetilSpeed = 1f;
 	public bool disponivel; // ja foi aprendido ?
 	public bool selecionado;
-	public bool range; // a distancia ou nÃ£o
+	public bool range; // a distancia ou não
 	public float distancia, intervalo; // em metros
 	public float dano, defesa, duracao; // em segundos
 	public int preco = 100, levelRequired = 1;
 	public string animacao;
 	public float lastTime; // para controlar o uso do poder
-	public float animSpeedBase; // speed animaÃ§Ã£o do poder
-	public float animSpeedCalc; // speed animaÃ§Ã£o do poder
+	public float animSpeedBase; // speed animação do poder
+	public float animSpeedCalc; // speed animação do poder
 	public float intervaloCalc;
 	public bool isGhost, isShiled; // qual tipo de poder
 	public Texture2D iconeUsoTexture, iconeTexture, iconeTextureSel;
