@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Walking, fighting, powers, bots, death and the boss (jobs 8-12, 15) played in the example's level, then
+/// <summary>Walking, fighting, powers, bots, death and the boss played in the example's level, then
 /// the combat rules. TPoderGUI's power rects at 1024x768: sword 830,572 194x196; bolt 737,476, shield 686,636,
 /// strike 891,438, venon 553,636, ghost 891,315 (118x118 each). The joystick's centre is at 100,668.</summary>
 public class CombatTests
