@@ -29,10 +29,6 @@ namespace UnityScript.Lang
 	}
 }
 
-namespace Boo.Lang
-{
-}
-
 namespace Boo.Lang.Runtime
 {
 	public static class RuntimeServices
