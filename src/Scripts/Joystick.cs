@@ -135,7 +135,7 @@ public class Joystick : MonoBehaviour
 		}
 		startingPosition = new Vector2(gui.pixelInset.x, gui.pixelInset.y);
 		startingScreenCenter = new Vector2(gui.pixelInset.x + gui.pixelInset.width * 0.5f, gui.pixelInset.y + gui.pixelInset.height * 0.5f);
-		otherJoysticks = (Joystick[])UnityEngine.Object.FindObjectsOfType(typeof(Joystick));
+		otherJoysticks = (Joystick[])FindObjectsOfType(typeof(Joystick));
 		mainCamera = CamerasUtil.GetMainCamera();
 	}
 
