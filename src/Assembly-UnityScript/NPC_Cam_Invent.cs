@@ -116,12 +116,10 @@ public class NPC_Cam_Invent : MonoBehaviour
 	public virtual void Update()
 	{
 		Vector2 touchPos = new Vector2(0, 0);
-		Vector2 mousePos = new Vector2(0, 0);
 
 		if (Input.multiTouchEnabled==false) {
 			if (Input.GetMouseButtonDown(0) && Input.GetAxis("Mouse X")==0 && Input.GetAxis("Mouse Y")==0) {
 				touchPos = new Vector2(Input.mousePosition.x, (Screen.height - Input.mousePosition.y));
-				mousePos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
                 CheckViewClick(touchPos);
 			}
 		} else {
@@ -130,7 +128,6 @@ public class NPC_Cam_Invent : MonoBehaviour
                 if (touch.phase != TouchPhase.Began) {
                     continue;
                 }
-				mousePos = new Vector2(touch.position.x, touch.position.y);
                 touchPos = new Vector2(touch.position.x, (Screen.height - touch.position.y));
 				CheckViewClick(touchPos);
             }
@@ -213,7 +210,6 @@ public class NPC_Cam_Invent : MonoBehaviour
         float popH = Screen.height * 0.96f;
         float popX = (Screen.width - popW) / 2;
         float popY = (Screen.height - popH) / 2;
-        Texture2D texItem = null;
 
         Rect rectPopup = new Rect(popX, popY, popW, popH);
         int ordLabel = 0; // Ordem de cada Label criado na tela.
@@ -295,7 +291,6 @@ public class NPC_Cam_Invent : MonoBehaviour
         }
         if (rectView.Contains(aPos) == false) return;
 
-        int view = 1;
         float pontoAbsoluto = (aPos.y - rectView.y);
         float terco = rectView.height / 3;
         if (pontoAbsoluto <= terco) { currentView = 1; }
@@ -306,8 +301,6 @@ public class NPC_Cam_Invent : MonoBehaviour
     // Exibe uma hint para cada das views possiveis.
     void ExibeButtonsView()
     {
-        Rect tabRect = new Rect();
-        int alt = 0; // Altura da row atual.
         if (currentView == 1)
         {
             if (tabView) GUI.DrawTexture(rectView, tabView);

@@ -692,14 +692,6 @@ public class BotAI : MonoBehaviour
 	
 	public virtual void Navigate2()
 	{
-		Quaternion roter = new Quaternion();
-		
-		float dist = Vector3.Distance(targetPoint, transform.position);
-		
-		roter = Quaternion.LookRotation( targetPoint - transform.position, Vector3.up );
-		
-		//rotation speed
-		int speedTmp = 8;
 		//get direction
 		direction = targetPoint - transform.position;
 		direction.Normalize();
@@ -707,7 +699,6 @@ public class BotAI : MonoBehaviour
 		Vector3 targetPos = targetPoint;
             
   		Vector3 angles = transform.rotation.eulerAngles;
-       var currentAngleY = transform.rotation.eulerAngles.y;
        transform.LookAt(targetPos);
        float playerAngleY = transform.rotation.eulerAngles.y;
    

@@ -445,21 +445,12 @@ public class BotAI_Copia : MonoBehaviour
 	}
 	
 	public virtual void Navigate2(){
-		Quaternion newRot;
-		
-		//chegou no ponto
-		float dist = Vector3.Distance(targetPoint,transform.position);
-		
-		newRot = Quaternion.LookRotation (targetPoint - transform.position, Vector3.up);
-		
-        int speed = 8;
         direction = targetPoint - transform.position;
         direction.Normalize();
 
 		
 		Vector3 simplePos = targetPoint;
 		Vector3 currEulerAngles = transform.rotation.eulerAngles;
-		float currentYVelocity = currEulerAngles.y;
 	    transform.LookAt( simplePos );
 	    float goalAngleY = transform.rotation.eulerAngles.y;
 	    currEulerAngles.y = Mathf.SmoothDampAngle( currEulerAngles.y, goalAngleY, ref yVelocity, 0.2f );

@@ -29,28 +29,17 @@ public class BotTeste : MonoBehaviour
 		
 		//move the character based on our navigation code
 		rigidbody.AddForce(transform.forward * groundSpeed);
-
-		Vector3 newRotation = transform.rotation.eulerAngles;
 	}
 		
 	// ::::: navega até player
 	public virtual void Navigate(){
-		Quaternion newRot;
 		targetPoint = player.position;
 		
-		//chegou no ponto
-		float dist = Vector3.Distance(targetPoint,transform.position);
-		
-		//navega
-		newRot = Quaternion.LookRotation (targetPoint - transform.position, Vector3.up);
-		
-        int speed = 8;
         direction = targetPoint - transform.position;
         direction.Normalize();
 		
 		Vector3 simplePos = targetPoint;
 		Vector3 currEulerAngles = transform.rotation.eulerAngles;
-		float currentYVelocity = currEulerAngles.y;
 	    transform.LookAt( simplePos );
 	    float goalAngleY = transform.rotation.eulerAngles.y;
 	    currEulerAngles.y = Mathf.SmoothDampAngle( currEulerAngles.y, goalAngleY, ref yVelocity, 0.2f );
