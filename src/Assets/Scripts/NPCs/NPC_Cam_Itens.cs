@@ -70,14 +70,14 @@ public class NPC_Cam_Itens : MonoBehaviour
 			return;
 		}
 		TItem titem = null;
-		int totalItens = TGameManager.instance.GetItenslen();
+		int itenslen = TGameManager.instance.GetItenslen();
 		int alt = 0;
 		int larg = 0;
 		Rect position = default(Rect);
 		Texture2D texture2D = null;
 		int auxI = 0;
 		bool novos = false;
-		for (int i = 0; i < totalItens; i++)
+		for (int i = 0; i < itenslen; i++)
 		{
 			titem = TGameManager.instance.GetItem(i);
 			if (titem.tipo == 2 || !this.playerInventario.HasItem(titem))

@@ -70,17 +70,15 @@ public class NPC_Cam_Skills : MonoBehaviour
 			return;
 		}
 		TPoder tpoder = null;
-		int totalPoderes = TGameManager.instance.GetPodereslen();
+		int podereslen = TGameManager.instance.GetPodereslen();
 		int alt = 0;
 		int larg = 0;
 		Rect position = default(Rect);
 		Texture2D texture2D = null;
-		int auxI = 0;
 		bool novos = false;
-		for (int i = 0; i < totalPoderes; i++)
+		for (int i = 0; i < podereslen; i++)
 		{
 			tpoder = TGameManager.instance.GetPoder(i);
-			auxI++;
 			position = new Rect(Screen.width * (0.11f + 0.125f * larg), Screen.height * (0.22f + 0.16f * alt), Screen.width * 0.097f, Screen.height * 0.13f);
 			texture2D = (Texture2D)Resources.Load("Textures/" + tpoder.icone, typeof(Texture2D));
 			if (tpoder == this.itemSelecionado)
