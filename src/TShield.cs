@@ -22,7 +22,7 @@ public class TShield : MonoBehaviour {
 		if(this.transform.localScale.y < this.scaleMaxY) {
 			sc.y += 0.05f;
 		}
-		if(this.transform.localScale.x < this.scaleMax) {
+		if(this.transform.localScale.x < this.scaleMaxX) {
 			sc.x += 0.1f;
 		}
 		if(this.transform.localScale.z < this.scaleMax) {

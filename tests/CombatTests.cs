@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -97,7 +98,7 @@ public class CombatTests
 		Assert.True(me.inventario.grana > coins);
 		Assert.Equal(2, me.nivel);
 		Assert.Equal(3, me.ptsDestribuir);
-		Assert.Equal(8, me.forca);
+		Assert.InRange(me.forca, 8, 9);
 		Assert.Equal(2, PlayerPrefs.GetInt("nivel"));
 
 		Renderer model = bot.transform.FindChild("bot3d").renderer;
@@ -281,6 +282,13 @@ public class CombatTests
 		{
 			GameObject shot = Box("shot", x, true);
 			shot.AddComponent<Rigidbody>();
+			for (int i = 0; i < 2; i++)
+			{
+				GameObject spark = new GameObject("spark");
+				spark.transform.parent = shot.transform;
+				spark.AddComponent<ParticleEmitter>().emit = true;
+				spark.AddComponent<ParticleAnimator>();
+			}
 			shot.AddComponent<TImpact>().ataqueStruct =
 				new TAtaqueStruct { tipo = tipo, distancia = 0.3f, transfOrigem = origin, posStart = new Vector3(x - distance, 0, 0) };
 			GameObject target = name == "origin" ? origin.gameObject : Box(name, x, false);
@@ -292,6 +300,8 @@ public class CombatTests
 		Host.Wait(0.04f);
 		Assert.Equal(new[] { 1, 0, 0, 1, 0 }, new[] { inRange.hits, outOfRange.hits, ground.hits, shield.hits, self.hits });
 		Assert.Equal(3, Impacts());
+		// the two destroyed shots let each of their sparks go, to fade out on their own
+		Assert.Equal(4, UnityEngine.Object.FindObjectsOfType(typeof(ParticleAnimator)).Cast<ParticleAnimator>().Count(a => a.autodestruct && a.transform.parent == null && !a.particleEmitter.emit));
 	}
 
 	static int Impacts() => UnityEngine.Object.FindObjectsOfType(typeof(TImpact)).Length;

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -63,6 +64,7 @@ public class LevelTests
 		p.vida = 50;
 		Host.Tap(970, 248);
 		Assert.Equal(0, PlayerPrefs.GetInt("it1qtd"));
+		Assert.True(GameObject.Find("Particle healing").GetComponent<ParticleEmitter>().emit);
 		Host.Wait(1.1f);
 		Assert.False(hp.ativo);
 		Assert.InRange(p.vida, 95f, p.vidaPontos);
@@ -100,6 +102,8 @@ public class LevelTests
 		Assert.Equal(3, p.ptsDestribuir);
 		Assert.Equal(10, p.forca);
 		Assert.Contains("texture lvlup", Host.Show());
+		MethodInfo isOnGui = typeof(Player_CameraRelative).GetMethod("IsOnGUIFunction", BindingFlags.Instance | BindingFlags.NonPublic);
+		Assert.True((bool)isOnGui.Invoke(p.GetComponent<Player_CameraRelative>(), new object[] { new Vector2(44, 331) })); // the icon's taps stay off the game
 
 		float damage = p.danoFisico;
 		TapShow(44, 331);

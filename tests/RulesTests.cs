@@ -70,18 +70,21 @@ public class RulesTests
 	public void LevelUpStopsAtNivelMax()
 	{
 		Game.Start();
-		TAtributos a = Player(TAtributos.NIVEL_MAX - 1, 100);
-		a.LevelUp();
+		TAtributos a = Player(TAtributos.NIVEL_MAX - 3, 100);
+		a.LevelUp(); a.LevelUp(); a.LevelUp();
 		Assert.Equal(TAtributos.NIVEL_MAX, a.nivel);
-		Assert.Equal(3, a.ptsDestribuir);
-		Assert.Equal(104, a.forca);
+		Assert.Equal(9, a.ptsDestribuir);
+		// each attribute gains 4 or 5 a level (all 18 at 4: 1 in 2^18)
+		Assert.InRange(a.forca + a.constituicao + a.dextreza + a.agilidade + a.inteligencia + a.mentalidade, 673, 690);
 		Assert.Equal(TAtributos.NIVEL_MAX, PlayerPrefs.GetInt("nivel"));
+		int forca = a.forca;
 		a.LevelUp();
 		a.ApplayXP(1000000, 100);
 		Assert.Equal(TAtributos.NIVEL_MAX, a.nivel);
-		Assert.Equal(3, a.ptsDestribuir);
-		Assert.Equal(104, a.forca);
+		Assert.Equal(9, a.ptsDestribuir);
+		Assert.Equal(forca, a.forca);
 		Assert.Equal(0f, a.xpCorrente);
+		Assert.Equal(TInventario.GRANA_INICIAL + 100, Inventory(a).grana); // the kill's coins still count
 	}
 
 	[Fact]
@@ -158,7 +161,7 @@ public class RulesTests
 		a.ApplayXP(950, 0);
 		Assert.Equal(6, a.nivel);
 		Assert.Equal(3, a.ptsDestribuir);
-		Assert.Equal(24, a.mentalidade);
+		Assert.InRange(a.mentalidade, 24, 25);
 		Assert.Equal(2116f, a.xpToNext);
 		Assert.Equal(50f, a.vida);
 		Assert.Equal(1484f, PlayerPrefs.GetFloat("xpCorrente"));

@@ -95,7 +95,7 @@ public class  TAtributos : MonoBehaviour{
 		if(!isBot){
 			Transform gfxGO = transform.FindChild("Graphics");
 			if(gfxGO!=null){
-				Transform partGO = gfxGO.FindChild("Particle Lvlup");
+				Transform partGO = gfxGO.FindChild("Particle healing");
 				if(partGO!=null){
 					particleHp = partGO.particleEmitter;
 				}
@@ -103,7 +103,7 @@ public class  TAtributos : MonoBehaviour{
 				if(partGO!=null){
 					particleDmg = partGO.particleEmitter;
 				}
-				partGO = gfxGO.FindChild("Particle healing");
+				partGO = gfxGO.FindChild("Particle Lvlup");
 				if(partGO!=null){
 					particleLevelUp = partGO.particleEmitter;
 				}
@@ -456,6 +456,7 @@ public class  TAtributos : MonoBehaviour{
 			TGameManager.instance.guiStatus = 7;
 			distribuiObj.ResetValues();
 			SendMessage("UnRegisterGUIRect",rectdistribuir,SendMessageOptions.DontRequireReceiver);
+			rectDistribuirRegistrado = false;
 		}				
 	}
 	
@@ -717,12 +718,12 @@ public class  TAtributos : MonoBehaviour{
 		ptsDestribuir += 3;
 		
 		//auto distribui
-		forca += (4+Random.Range(0,1));
-		constituicao += (4+Random.Range(0,1));
-		dextreza += (4+Random.Range(0,1));
-		agilidade += (4+Random.Range(0,1));
-		inteligencia += (4+Random.Range(0,1));
-		mentalidade += (4+Random.Range(0,1));
+		forca += (4+Random.Range(0,2));
+		constituicao += (4+Random.Range(0,2));
+		dextreza += (4+Random.Range(0,2));
+		agilidade += (4+Random.Range(0,2));
+		inteligencia += (4+Random.Range(0,2));
+		mentalidade += (4+Random.Range(0,2));
 		
 		Save();
 		calculaAttributos(false);
@@ -890,13 +891,13 @@ public class  TAtributos : MonoBehaviour{
 		val *= TGameManager.instance.coinsBotFator;
 		aGranaDistribuida = (int)val;
 	
-		if(nivel>=NIVEL_MAX) return;
-	
-		xpCorrente += aXP;
-		if(xpCorrente>=xpToNext){
-			LevelUp();
-		}else{
-			PlayerPrefs.SetFloat("xpCorrente",xpCorrente);
+		if(nivel<NIVEL_MAX){
+			xpCorrente += aXP;
+			if(xpCorrente>=xpToNext){
+				LevelUp();
+			}else{
+				PlayerPrefs.SetFloat("xpCorrente",xpCorrente);
+			}
 		}
 		
 		if(inventario==null){

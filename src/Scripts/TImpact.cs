@@ -55,7 +55,7 @@ public class TImpact : MonoBehaviour
 	void DetachEmitters (GameObject aGO)
 	{
 		//go thru all children
-		for (int i=0; i<aGO.transform.childCount; i++)	
+		for (int i=aGO.transform.childCount-1; i>=0; i--)	
 		{
 			Transform child = aGO.transform.GetChild(i);
 			if (child.particleEmitter)
