@@ -179,7 +179,13 @@ public class CombatTests
 		Vector3 spawn = far.transform.position;
 		player.position = spawn - new Vector3(0, 0, 1.7f);
 		float farthest = 0;
-		for (int i = 0; i < 160; i++) { Host.Wait(0.25f); farthest = Math.Max(farthest, Vector3.Distance(far.transform.position, spawn)); }
+		GameObject bar = (GameObject)typeof(BotAI).GetField("goTexture", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(far);
+		for (int i = 0; i < 160; i++)
+		{
+			Host.Wait(0.25f);
+			farthest = Math.Max(farthest, Vector3.Distance(far.transform.position, spawn));
+			Assert.False(Distance(far, player) > 1.55f && bar.guiTexture.enabled); // its life bar shows within 1.5 only
+		}
 		Assert.InRange(farthest, 0.1f, 0.8f);
 
 		// a Blue Bolt (again if the bot dodged it): the bot follows who hit it

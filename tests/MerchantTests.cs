@@ -54,6 +54,9 @@ public class MerchantTests
 	{
 		Play(("cena", "Scena02"));
 		Assert.Equal("Scena02", Application.loadedLevelName);
+		Rect label = Call("texture", "UI_merchant").rect;
+		Vector3 anchor = GameObject.Find("Basenpc01").transform.position + new Vector3(0, 0.7f, 0); // three and a half boxes up
+		Assert.Equal(Camera.main.WorldToScreenPoint(anchor).x, label.x + label.width / 2, 0);
 		Assert.Contains("texture npc01 0,0 1024x768", TapObject("Basenpc01"));
 		Assert.Equal(new[] { "OK", "Invetory", "Buy Itens", "Learn Skills", "Teleport to Wolf fields" }, Buttons());
 		Assert.False(Cam("Main Camera").enabled);
@@ -78,6 +81,7 @@ public class MerchantTests
 	public void InventoryShowsTabsHelpAndEquipsOrUnequips()
 	{
 		TAtributos a = Play(("it13dsp", 1), ("it17dsp", 1));
+		TapAt(474, 453); // where the inventory's help icon lies, tapped in the game
 		Assert.Contains("texture tab1 ", Open("Invetory"));
 		Assert.Contains("label \"Strength :10\"", TapTexture("tab1", 0.5f));
 		Assert.Contains("label \"Armor:" + a.defesaFisico + "\"", TapTexture("tab2", 0.85f));
@@ -166,6 +170,8 @@ public class MerchantTests
 	public void GateTeleportsByLevelThroughTheLoadingScreen()
 	{
 		Play(("nivel", 10));
+		Rect icon = Call("texture", "UI_gate").rect;
+		Assert.Equal(Camera.main.WorldToScreenPoint(GameObject.Find("portal").transform.position).x, icon.x + icon.width / 2, 0);
 		Assert.Contains("texture gatemap 0,0 1024x768", TapObject("portal"));
 		List<GUI.Call> places = GUI.calls.Where(c => c.kind == "button" && c.text == "").ToList();
 		Assert.Equal(5, places.Count);
@@ -184,6 +190,10 @@ public class MerchantTests
 		Host.Wait(1.6f);
 		Assert.Equal("Scena02", Application.loadedLevelName);
 		Assert.Equal("Scena02", PlayerPrefs.GetString("cena"));
+
+		GameObject.Find("Player").transform.position = new Vector3(0, 0.075f, 4); // the portal and NPCs behind the camera
+		Host.Wait(0.1f);
+		Assert.False(Has("texture", "UI_gate") || Has("texture", "UI_merchant") || Has("texture", "UI_ancient"));
 	}
 
 	// Rules

@@ -284,6 +284,7 @@ public class NPC_Cam_Invent : MonoBehaviour
     // Verifica se houve clique em alguma das views.
     void CheckViewClick(Vector2 aPos)
     {
+        if (!cam3.enabled) return;
         if (rectHelp.Contains(aPos))
         {
             exibeHelp = !exibeHelp;

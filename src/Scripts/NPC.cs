@@ -40,7 +40,7 @@ public class NPC : MonoBehaviour
 		textureMerchant = Resources.Load("Textures/UI_merchant", typeof(Texture2D)) as Texture2D;
 		textureAncient = Resources.Load("Textures/UI_ancient", typeof(Texture2D)) as Texture2D;
 		boxCollider = GetComponent(typeof(BoxCollider)) as BoxCollider;
-		fullRect = new Rect(0, 0, Screen.width * 0.07f, Screen.height * 0.08f);
+		fullRect = new Rect(0, 0, Screen.width * 0.15f, Screen.height * 0.04f);
 	}
 
 	public virtual void OnGUI()
@@ -61,7 +61,7 @@ public class NPC : MonoBehaviour
 		thisVector = Camera.main.WorldToScreenPoint(labelPosition);
 		thisVector.x = thisVector.x - fullRect.width / 2;
 		thisVector.y = Screen.height - thisVector.y;
-		if (!(thisVector.x < 0) && !(thisVector.x >= Screen.width))
+		if (!(thisVector.z < 0) && !(thisVector.x < 0) && !(thisVector.x >= Screen.width))
 		{
 			if (isAncient)
 			{

@@ -281,7 +281,7 @@ public class BotAI : MonoBehaviour
 		{
 			goTexture.guiTexture.enabled = false;
 		}
-		else
+		else if(distanceFromPlayer <= 1.5f)
 		{
 			goTexture.guiTexture.enabled = true;
 		}

@@ -33,7 +33,7 @@ public class NPC_BKUP : MonoBehaviour  {
 		textureAncient = Resources.Load("Textures/UI_ancient", typeof(Texture2D)) as Texture2D;
 		boxCollider = GetComponent(typeof(BoxCollider)) as BoxCollider;
 
-		fullRect = new Rect(0, 0, Screen.width * 0.07f, Screen.height * 0.08f);
+		fullRect = new Rect(0, 0, Screen.width * 0.15f, Screen.height * 0.04f);
 	}
 
 	public virtual void elementosGUI()  {
@@ -53,7 +53,7 @@ public class NPC_BKUP : MonoBehaviour  {
 		thisVector.x = thisVector.x - fullRect.width / 2;
 		thisVector.y = Screen.height - thisVector.y;
 
-		if (thisVector.x < 0f || thisVector.x >= Screen.width)
+		if (thisVector.z < 0f || thisVector.x < 0f || thisVector.x >= Screen.width)
 			return ;
 
 		if (isAncient) {

@@ -25,7 +25,8 @@ public class NPC_Cam_Gate : MonoBehaviour  {
 		if (objCameraRelativa != null)
 			player = objCameraRelativa.transform.FindChild("Player");
 
-		attrPlayer = (TAtributos) player.gameObject.GetComponent(typeof(TAtributos));
+		if (player != null)
+			attrPlayer = (TAtributos) player.gameObject.GetComponent(typeof(TAtributos));
 		msg = "Tap the location on map to teleport.";
 	}
 

@@ -26,7 +26,7 @@ public class Portal : MonoBehaviour {
 		textureGate = Resources.Load("Textures/UI_gate", typeof(Texture2D)) as Texture2D;
 
 		boxCollider = GetComponent(typeof(BoxCollider)) as BoxCollider;
-		fullRect = new Rect(0,0,Screen.width*0.07f, Screen.height*0.08f);
+		fullRect = new Rect(0,0,Screen.width*0.15f, Screen.height*0.055f);
 	}
 	
 	// Update is called once per frame
@@ -50,7 +50,7 @@ public class Portal : MonoBehaviour {
 		thisVector.x = thisVector.x - fullRect.width/2;
 		thisVector.y = Screen.height - thisVector.y;
 		
-		if(thisVector.x < 0 || thisVector.x >= Screen.width)
+		if(thisVector.z < 0 || thisVector.x < 0 || thisVector.x >= Screen.width)
 			return ;
 		
 		
